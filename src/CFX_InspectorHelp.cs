@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class CFX_InspectorHelp : MonoBehaviour
+{
+	public bool Locked;
+
+	public string Title;
+
+	public string HelpText;
+
+	public int MsgType;
+
+	/// <summary>
+	/// Adds an Inspector context menu entry that clears Locked.
+	/// </summary>
+	[ContextMenu("Unlock editing")]
+	private void Unlock()
+	{
+		this.Locked = false;
+	}
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Cores.Settings
+{
+	public class AutoRotation : MonoBehaviour
+	{
+		public void Start()
+		{
+			this.ToggleAutoRotation();
+		}
+
+		public void OnApplicationFocus(bool haveFocus)
+		{
+			if (haveFocus == true)
+			{
+				this.ToggleAutoRotation();
+			}
+		}
+		
+		public void ToggleAutoRotation()
+		{
+			if (DeviceAutoRotationIsOn() == true)
+			{
+				Screen.orientation = ScreenOrientation.AutoRotation;
+			}
+			else
+			{
+				Screen.orientation = ScreenOrientation.Portrait;
+			}
+		}
+
+		/// <summary>
+		/// https://stackoverflow.com/questions/11237218/how-do-i-programmatically-turn-landscape-auto-rotation-on-off-on-android
+		/// </summary>
+		
+		private static bool DeviceAutoRotationIsOn()
+		{
+			using (AndroidJavaClass actUnityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			{
+				AndroidJavaObject currentActivity = actUnityClass.GetStatic<AndroidJavaObject>("currentActivity");
+				AndroidJavaClass system = new AndroidJavaClass("android.provider.Settings$System");
+				int currentSetting = system.CallStatic<int>("getInt",
+				                                            currentActivity.Call<AndroidJavaObject>("getContentResolver"),
+				                                            "accelerometer_rotation");
+				
+				return currentSetting == 1;
+			}
+		}
+	}
+}
