@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sounds;
 using DesignPatterns;
 using Cores.Settings;
 using MovementEffects;

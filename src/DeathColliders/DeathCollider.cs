@@ -5,19 +5,16 @@ namespace DeathColliders
     //
 
     using DesignPatterns;
-    using Cores.Datas.Sounds;
     using Cores.Settings;
 
     using Players;
 
     using UnityEngine;
-    using SmartInput;
 
     using MovementEffects;
 
     using Stacks;
 
-    using Notifications;
 
     using SmartTagsAndLayers;
 

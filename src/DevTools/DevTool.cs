@@ -7,7 +7,6 @@ namespace DevTools
     using DesignPatterns;
 
     using UnityEngine;
-    using SmartInput;
 
     using Universes;
 

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using System;
 using MenuBuilders.DesignPatterns;
-using MenuBuilders.Utils;
+using Utils;
 
 #if ADS
 using UnityEngine.Advertisements;

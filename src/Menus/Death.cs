@@ -52,7 +52,7 @@ namespace Menus
 		{
 			EventSystemManager.Click(_callback => 
 			{
-				Game.Instance.ResetGame(_callback);
+				Cores.Game.Instance.ResetGame(_callback);
 			}, 0.2f);
 		}
 

@@ -158,7 +158,7 @@ namespace Menus
 				var stack = new Stack();
 
 				// On met à jour le score direct quand on revient dans l'application
-				socialManager.SetScore(Core.Instance.CurrentUniverse.UniversData.Number, Game.Instance.HardMode, Game.Instance.Score, null);
+				socialManager.SetScore(Core.Instance.CurrentUniverse.UniversData.Number, Cores.Game.Instance.HardMode, Cores.Game.Instance.Score, null);
 
 				stack.AddTask(
 					() => {

@@ -4,25 +4,19 @@ using MenuBuilders;
 using Stacks;
 using Stacks.Tasks;
 
-using Maps;
 
-using Hunters;
 
 using Foods;
 
 using Cores;
 using Cores.Datas;
 
-using Cameras;
-using Cameras.Tasks;
 
 using Controlers;
 
-using Profilers;
 
 using DesignPatterns;
 
-using Reviews;
 using Utils;
 
 namespace Menus

@@ -138,7 +138,7 @@ namespace Menus
             {
                 Loading loading					= this.manager.GetLoadedMenu<Loading>();
 
-                loading.SetInfoText(Resources.Load<Data>("Languages/SettingsButtonGraphicsDetectionLabel").GetInLanguage(Cores.Settings.Manager.Instance.Language));
+                loading.SetInfoText(Resources.Load<SmartLanguages.Data>("Languages/SettingsButtonGraphicsDetectionLabel").GetInLanguage(Cores.Settings.Manager.Instance.Language));
             }
 
             // Disable the screen sleep timeout on mobile

@@ -6,14 +6,11 @@ using Stacks.Tasks;
 
 using Cores;
 
-using Cameras;
-using Cameras.Tasks;
 
 using Controlers;
 
 using DesignPatterns;
 
-using Reviews;
 using Utils;
 
 namespace Menus

@@ -7,8 +7,6 @@ using Controlers;
 
 using Cores;
 
-using Cameras;
-using Cameras.Tasks;
 
 using Utils;
 

@@ -135,14 +135,14 @@ namespace Menus
                 if (!giftOpened)
                 {
                     // Try to show the ads
-                    if (Advertisement.IsReady(Data.VideoAdsPlacementId))
+                    if (Advertisement.IsReady(Cores.Datas.Data.VideoAdsPlacementId))
                     {
                         ShowOptions showOptions			= new ShowOptions();
                         // The click callback is held until the ad reports its result.
                         videoResultCallback				= _callback;
                         showOptions.resultCallback		= VideoResultCallback;
 
-                        Advertisement.Show(Data.VideoAdsPlacementId, showOptions);
+                        Advertisement.Show(Cores.Datas.Data.VideoAdsPlacementId, showOptions);
                     }
                     // otherwise
                     else

@@ -39,7 +39,7 @@ namespace Menus
 		[SerializeField]
 		private RawImage resultImage;
 
-		private Game game;
+		private Cores.Game game;
 
 		/// <summary>
 		/// Left at its default, Pause, when the game is in neither state, so the back button then
@@ -60,7 +60,7 @@ namespace Menus
 		public void Awake()
 		{
 			base.Awake();
-			this.game = Singleton<Game>.Instance;
+			this.game = Singleton<Cores.Game>.Instance;
 		}
 		public void Start()
 		{
@@ -79,7 +79,7 @@ namespace Menus
 				break;
 			case Types.Death:
 				Singleton<Cam>.Instance.GoToModePictureDeath();
-				int score = Singleton<Game>.Instance.Score;
+				int score = Singleton<Cores.Game>.Instance.Score;
 				// Equal to the best counts as a new best, so a tie is still flagged on the death
 				// polaroid.
 				int topScore = Universe.GetUniverseBestScore(Singleton<Core>.Instance.CurrentUniverse.UniversData.Number, this.game.HardMode);
@@ -148,7 +148,7 @@ namespace Menus
 			stack.AddTask(new Task.Method(() =>
 			{
 				SmartUpscaling.Enable();
-				NativeSharing.Share(Resources.Load<Data>("Languages/SharePictureSubject").GetInLanguage(Singleton<Cores.Settings.Manager>.Instance.Language), Resources.Load<Data>("Languages/SharePictureText").GetInLanguage(Singleton<Cores.Settings.Manager>.Instance.Language), pathBuffer, renderImageBuffer.EncodeToPNG());
+				NativeSharing.Share(Resources.Load<SmartLanguages.Data>("Languages/SharePictureSubject").GetInLanguage(Singleton<Cores.Settings.Manager>.Instance.Language), Resources.Load<SmartLanguages.Data>("Languages/SharePictureText").GetInLanguage(Singleton<Cores.Settings.Manager>.Instance.Language), pathBuffer, renderImageBuffer.EncodeToPNG());
 			}), false);
 			stack.AddWait(1);
 			stack.AddTask(new Task.Method(() =>

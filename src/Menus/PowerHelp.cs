@@ -37,7 +37,7 @@ namespace Menus
 		{
 			EventSystemManager.Click(_callback =>
 			{
-				Singleton<Game>.Instance.ResumeGame(_callback);
+				Singleton<Cores.Game>.Instance.ResumeGame(_callback);
 			}, 0);
 		}
 		#endregion

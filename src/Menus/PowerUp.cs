@@ -5,7 +5,6 @@ using Cores;
 using Cores.Saves;
 using Utils;
 using Players;
-using SmartRateAlerts;
 using DesignPatterns;
 
 namespace Menus
@@ -61,7 +60,7 @@ namespace Menus
 		{
 			EventSystemManager.Click(_callback =>
 			{
-				Singleton<Game>.Instance.PauseGame(_callback, true);
+				Singleton<Cores.Game>.Instance.PauseGame(_callback, true);
 			}, 0);
 		}
 		#endregion

@@ -11,7 +11,7 @@ namespace Menus
 	public class ScoreGame : Menu
 	{
 		#region Variable
-		private Game game;
+		private Cores.Game game;
 		private Core core;
 
 		[SerializeField]
@@ -21,7 +21,7 @@ namespace Menus
 		private bool newTop;
 		private int top;
 		[SerializeField]
-		private Data tutorialText;
+		private SmartLanguages.Data tutorialText;
 
 		/// <summary>
 		/// -1 differs from any real score, forcing the first Update to write the text.
@@ -36,7 +36,7 @@ namespace Menus
 		public void Awake()
 		{
 			base.Awake();
-			this.game = Singleton<Game>.Instance as Game;
+			this.game = Singleton<Cores.Game>.Instance as Cores.Game;
 			this.core = Singleton<Core>.Instance as Core;
 			this.audioGameObject.SetActive(Singleton<Cores.Settings.Manager>.Instance.SoundEnabled);
 		}

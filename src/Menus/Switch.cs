@@ -9,7 +9,6 @@ using DesignPatterns;
 using Players;
 using Players.Cosmetics;
 using Controlers;
-using Sounds;
 using Cores.Purchases;
 using Cores.Saves;
 using MenuBuilders;
@@ -48,7 +47,7 @@ namespace Menus
 			// One item per world in list order, so the scroll index matches
 			// CurrentUniverseNumberOnList.
 			List<Item> itemList = new List<Item>();
-			foreach (Data data in core.UniverseList.List)
+			foreach (Universes.Data data in core.UniverseList.List)
 			{
 				Item item = Instantiate(Resources.Load("Uis/UniverseSelections/Item") as Item);
 				item.InitializeUniverse(data, this);
@@ -279,7 +278,7 @@ namespace Menus
 						Ambiants.Ambient.GameStop();
 						// Captured before unloading so the load uses this world even after the
 						// scroll view is gone.
-						Data dataToLoad = this.scrollView.ItemSelected.Data;
+						Universes.Data dataToLoad = this.scrollView.ItemSelected.Data;
 
 						Cores.Saves.Universe.SetLastUniverseName(dataToLoad.name);
 						DesignPatterns.Singleton<Cores.Game>.Instance.SetRandomMode(false);

@@ -7,7 +7,7 @@ using Planets;
 using System.Collections.Generic;
 using Universes;
 using UnityEngine;
-using Players.PlayerComponents;
+using Manager = Players.PlayerComponents.Manager;
 using Time = Cores.Games.Time;
 
 namespace Players

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Extensions;
-using Cores.Ads;
 
 namespace Cores.Datas
 {

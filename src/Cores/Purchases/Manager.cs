@@ -1,5 +1,4 @@
 using Cores.Games;
-using Cores.Menus;
 using DesignPatterns;
 using MenuBuilders;
 using UnityEngine;

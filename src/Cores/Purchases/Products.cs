@@ -1,4 +1,4 @@
-using Cores.Universes;
+using Universes;
 using System.Collections.Generic;
 using UnityEngine.Purchasing;
 

@@ -5,7 +5,6 @@ namespace Cores.Socials
     //
 
     using Cores;
-    using Cores.Datas.Params;
 
     using Facebook.Unity;
 

@@ -7,11 +7,7 @@ namespace Cores.Socials
     using DesignPatterns;
 
     using Cores;
-    using Cores.Datas.Traductors;
-    using Cores.Datas.Params;
-    using Cores.Settings.Params;
     using Cores.Saves;
-    using Cores.Saves.Params;
 
     using Facebook.Unity;
 

@@ -103,7 +103,7 @@ namespace Cores.DeathNotifications.Notifications
                         // Only on the reward path is the click callback fired from inside the gift
                         // menu load, so input comes back while the gift screen is showing and not
                         // after the whole stack.
-                        MenuBuilders.DesignPatterns.Singleton<MenuBuilders.Manager>.Instance.Loader<FreeGift>().LoadDataDeleguate(delegate (FreeGift _menuFreeGift)
+                        MenuBuilders.DesignPatterns.Singleton<MenuBuilders.Manager>.Instance.Loader<Menus.FreeGift>().LoadDataDeleguate(delegate (Menus.FreeGift _menuFreeGift)
                         {
                             // Déclenchement de la callback
                             _callback();

@@ -1,5 +1,4 @@
 using DesignPatterns;
-using Games.Prefabs;
 using Menus;
 using Stacks;
 using UnityEngine;

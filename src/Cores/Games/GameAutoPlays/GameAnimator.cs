@@ -1,6 +1,5 @@
 using UnityEngine;
 using DesignPatterns;
-using Enums;
 
 namespace Cores.Games.GameAutoPlays
 {

@@ -1,0 +1,217 @@
+// The start: does Unity's part for the game (project settings, scenes, the first scene's Core, the frames) and
+// turns typed commands into input and frames.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static class GameHost
+	{
+		public const int FramesPerSecond = 60;
+
+		// Project settings that the scripts rely on.
+		public static void Setup()
+		{
+			string[] layers = new string[32];
+			foreach (SmartTagsAndLayers.Layer layer in SmartTagsAndLayers.Layers.List)
+			{
+				layers[Array.IndexOf(layers, null)] = layer.Name;
+			}
+			Engine.LayerNames = layers;
+			Engine.SetExecutionOrder(typeof(Lean.Touch.LeanTouch), -100);
+			Engine.SetExecutionOrder(typeof(Cores.Settings.Manager), -50);
+
+			foreach (MenuBuilders.Data data in MenuBuilders.Type.List)
+			{
+				MenuBuilders.Data menu = data;
+				Engine.RegisterScene(menu.Scene, delegate
+				{
+					GameObject prefab = Resources.Load<GameObject>("Menus/" + menu.Name);
+					if (prefab == null)
+					{
+						prefab = Engine.LoadPrefabJson("{\"$type\":\"GameObject\",\"name\":\"" + menu.Name + "\",\"components\":[{\"$type\":\"Animator\"},{\"$type\":\"" + menu.Type.FullName + "\"}]}");
+					}
+					UnityEngine.Object.Instantiate(prefab).name = menu.Name;
+				});
+			}
+		}
+
+		public static Cores.Core Start()
+		{
+			Setup();
+			return Cores.Core.Instance;
+		}
+
+		public static void Frames(float _seconds)
+		{
+			int frames = Mathf.RoundToInt(_seconds * FramesPerSecond);
+			for (int i = 0; i < frames && !Engine.QuitRequested; i++)
+			{
+				Engine.Frame();
+			}
+		}
+
+		public static MenuBuilders.MenuAbstract Menu(string _name)
+		{
+			MenuBuilders.Data data = MenuBuilders.Type.List.FirstOrDefault(d => d.Name == _name);
+			if (data == null)
+			{
+				return null;
+			}
+			return UnityEngine.Object.FindObjectsOfType(data.Type).FirstOrDefault() as MenuBuilders.MenuAbstract;
+		}
+
+		public static string Status()
+		{
+			Cores.Core core = Cores.Core.Instance;
+			Cores.Game game = Cores.Game.Instance;
+			string state = core.OnStateAwake ? "Awake" : core.OnStateLoad ? "Load" : core.OnStateMenu ? "Menu" : core.OnStateReady ? "Ready" : "Game";
+			string menus = string.Join(",", MenuBuilders.Type.List.Where(d => MenuBuilders.Manager.Instance.MenuIsLoaded(d.Type)).Select(d => d.Name));
+			return "core=" + state + "/" + core.Circumstance + " game=" + game.State + " score=" + game.Score + " points=" + core.Score + " menus=" + menus;
+		}
+
+		// Where Unity's scene wires a button, the press is the menu's public method or its Button's onClick.
+		public static string Click(string _menu, string _name)
+		{
+			MenuBuilders.MenuAbstract menu = Menu(_menu);
+			if (menu == null)
+			{
+				return "no menu " + _menu;
+			}
+			MethodInfo method = menu.GetType().GetMethod(_name, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+			if (method != null)
+			{
+				method.Invoke(menu, null);
+				return null;
+			}
+			FieldInfo field = menu.GetType().GetField(_name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
+			Button button = field == null ? null : field.GetValue(menu) as Button;
+			if (button == null)
+			{
+				return "no button " + _name + " on " + _menu;
+			}
+			button.onClick.Invoke();
+			return null;
+		}
+
+		public static string Show(string _menu)
+		{
+			MenuBuilders.MenuAbstract menu = Menu(_menu);
+			if (menu == null)
+			{
+				return "no menu " + _menu;
+			}
+			StringBuilder text = new StringBuilder();
+			foreach (Component component in menu.GetComponentsInChildren<Component>(true))
+			{
+				if (component is Text)
+				{
+					text.AppendLine("  " + component.name + ": " + ((Text)component).text);
+				}
+				else if (component is Toggle)
+				{
+					text.AppendLine("  " + component.name + ": " + ((Toggle)component).isOn);
+				}
+				else if (component is Dropdown)
+				{
+					Dropdown dropdown = (Dropdown)component;
+					text.AppendLine("  " + component.name + ": " + (dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : dropdown.value.ToString()));
+				}
+			}
+			return text.ToString().TrimEnd();
+		}
+
+		public static void Tap(Vector2 _position)
+		{
+			Touches(new[] { _position }, TouchPhase.Began);
+			Engine.Frame();
+			Touches(new[] { _position }, TouchPhase.Ended);
+			Engine.Frame();
+			Input.SetTouches(new Touch[0]);
+		}
+
+		public static void Hold(string _side, float _seconds)
+		{
+			List<Vector2> points = new List<Vector2>();
+			if (_side == "left" || _side == "both")
+			{
+				points.Add(new Vector2(Screen.width * 0.1f, Screen.height * 0.5f));
+			}
+			if (_side == "right" || _side == "both")
+			{
+				points.Add(new Vector2(Screen.width * 0.9f, Screen.height * 0.5f));
+			}
+			int frames = Mathf.Max(2, Mathf.RoundToInt(_seconds * FramesPerSecond));
+			for (int i = 0; i < frames && !Engine.QuitRequested; i++)
+			{
+				Touches(points, i == 0 ? TouchPhase.Began : i == frames - 1 ? TouchPhase.Ended : TouchPhase.Stationary);
+				Engine.Frame();
+			}
+			Input.SetTouches(new Touch[0]);
+		}
+
+		private static void Touches(IList<Vector2> _points, TouchPhase _phase)
+		{
+			Touch[] touches = new Touch[_points.Count];
+			for (int i = 0; i < touches.Length; i++)
+			{
+				touches[i] = new Touch { fingerId = i, position = _points[i], phase = _phase };
+			}
+			Input.SetTouches(touches);
+		}
+
+		public static void Key(KeyCode _key)
+		{
+			Input.SetKeys(new[] { _key }, new[] { _key }, new KeyCode[0]);
+			Engine.Frame();
+			Input.SetKeys(new KeyCode[0], new KeyCode[0], new[] { _key });
+			Engine.Frame();
+			Input.SetKeys(new KeyCode[0], new KeyCode[0], new KeyCode[0]);
+		}
+
+		// One typed command; returns what it prints before the status line, or null.
+		public static string Execute(string _line)
+		{
+			string[] words = _line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+			{
+				return null;
+			}
+			switch (words[0])
+			{
+				case "wait":
+					Frames(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+					return null;
+				case "tap":
+					Tap(words.Length >= 3 ? new Vector2(float.Parse(words[1]), float.Parse(words[2])) : new Vector2(Screen.width / 2f, Screen.height / 2f));
+					return null;
+				case "hold":
+					Hold(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+					return null;
+				case "key":
+					Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+					return null;
+				case "click":
+					string error = Click(words[1], words[2]);
+					Engine.Frame();
+					return error;
+				case "focus":
+					Engine.Broadcast("OnApplicationFocus", bool.Parse(words[1]));
+					Engine.Frame();
+					return null;
+				case "show":
+					return Show(words[1]);
+				case "quit":
+					Engine.QuitRequested = true;
+					return null;
+				default:
+					return "unknown command " + words[0];
+			}
+		}
+	}
+}

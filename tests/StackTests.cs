@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using MovementEffects;
+using Stacks;
+using Stacks.Tasks;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class StackTests
+	{
+		static void Frames(int _count)
+		{
+			for (int i = 0; i < _count; i++)
+			{
+				Engine.Frame();
+			}
+		}
+
+		[Fact]
+		public void TasksRunInOrderAndEndOnce()
+		{
+			Engine.Reset();
+			List<string> log = new List<string>();
+			int ended = 0;
+			Stack stack = new Stack();
+			stack.AddTask(delegate { log.Add("method"); });
+			stack.AddWait(0.5f);
+			stack.AddTask(delegate { log.Add("waiting"); stack.EndTask(); stack.EndTaskNeeded(2); }, true);
+			stack.Ended += delegate { ended++; };
+			stack.Start();
+			Assert.Equal(new[] { "method" }, log);
+			Frames(40);
+			Assert.Equal(new[] { "method", "waiting" }, log);
+			Assert.Equal(0, ended);
+			stack.EndTask();
+			Frames(2);
+			Assert.Equal(1, ended);
+			stack.EndTask();
+			stack.Destroy(stack);
+			Frames(2);
+			Assert.Equal(1, ended);
+		}
+
+		[Fact]
+		public void DestroyedStackRunsNoMore()
+		{
+			Engine.Reset();
+			bool second = false, ended = false;
+			Stack stack = new Stack();
+			stack.AddTask(delegate { }, true);
+			stack.AddTask(delegate { second = true; });
+			stack.Ended += delegate { ended = true; };
+			stack.Start();
+			stack.Destroy(stack);
+			stack.EndTask();
+			Frames(5);
+			Assert.False(second);
+			Assert.False(ended);
+		}
+
+		static IEnumerator<float> Wait(List<int> _frames)
+		{
+			yield return Timing.WaitForSeconds(0.5f);
+			_frames.Add(UnityEngine.Time.frameCount);
+		}
+
+		[Fact]
+		public void MecCoroutineResumesAfterItsFrameTime()
+		{
+			Engine.Reset();
+			List<int> frames = new List<int>();
+			Timing.RunCoroutine(Wait(frames));
+			Frames(29);
+			Assert.Empty(frames);
+			Frames(2);
+			Assert.Single(frames);
+		}
+
+		[Fact]
+		public void SingletonComesFromItsPrefabOrANewObject()
+		{
+			Engine.Reset();
+			Controlers.Touches.LeanTouchManager manager = Controlers.Touches.LeanTouchManager.Instance;
+			Assert.NotNull(manager.GetComponent<Lean.Touch.LeanTouch>());
+			Controlers.Controler controler = Controlers.Controler.Instance;
+			Assert.IsType<Controlers.Touch>(controler);
+			Assert.Equal(typeof(Controlers.Controler).ToString(), controler.gameObject.name);
+		}
+	}
+}
