@@ -23,6 +23,9 @@ namespace Host
 				layers[Array.IndexOf(layers, null)] = layer.Name;
 			}
 			Engine.LayerNames = layers;
+			Engine.Version = "0.8.5";
+			Engine.Identifier = "com.example.planetsnake";
+			QualitySettings.names = new[] { "Low", "High", "Ultra" };
 			Engine.SetExecutionOrder(typeof(Lean.Touch.LeanTouch), -100);
 			Engine.SetExecutionOrder(typeof(Cores.Settings.Manager), -50);
 
@@ -72,7 +75,7 @@ namespace Host
 			Cores.Game game = Cores.Game.Instance;
 			string state = core.OnStateAwake ? "Awake" : core.OnStateLoad ? "Load" : core.OnStateMenu ? "Menu" : core.OnStateReady ? "Ready" : "Game";
 			string menus = string.Join(",", MenuBuilders.Type.List.Where(d => MenuBuilders.Manager.Instance.MenuIsLoaded(d.Type)).Select(d => d.Name));
-			return "core=" + state + "/" + core.Circumstance + " game=" + game.State + " score=" + game.Score + " points=" + core.Score + " menus=" + menus;
+			return "core=" + state + "/" + core.Circumstance + " game=" + game.State + " score=" + game.Score + " points=" + core.Score + " universe=" + (core.CurrentUniverse ? core.CurrentUniverse.UniversData.name : "none") + " menus=" + menus;
 		}
 
 		// Where Unity's scene wires a button, the press is the menu's public method or its Button's onClick.
@@ -99,6 +102,7 @@ namespace Host
 			return null;
 		}
 
+		// The menu's own fields (texts, toggles, dropdowns, objects shown or hidden, values), then the other texts under it.
 		public static string Show(string _menu)
 		{
 			MenuBuilders.MenuAbstract menu = Menu(_menu);
@@ -107,23 +111,56 @@ namespace Host
 				return "no menu " + _menu;
 			}
 			StringBuilder text = new StringBuilder();
+			HashSet<object> shown = new HashSet<object>();
+			foreach (FieldInfo field in menu.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+			{
+				object value = field.GetValue(menu);
+				string description = Describe(value);
+				if (description != null)
+				{
+					shown.Add(value);
+					text.AppendLine("  " + field.Name + ": " + description);
+				}
+			}
 			foreach (Component component in menu.GetComponentsInChildren<Component>(true))
 			{
-				if (component is Text)
+				string description = shown.Contains(component) ? null : Describe(component);
+				if (description != null && !(component is Behaviour && shown.Contains(component.gameObject)))
 				{
-					text.AppendLine("  " + component.name + ": " + ((Text)component).text);
-				}
-				else if (component is Toggle)
-				{
-					text.AppendLine("  " + component.name + ": " + ((Toggle)component).isOn);
-				}
-				else if (component is Dropdown)
-				{
-					Dropdown dropdown = (Dropdown)component;
-					text.AppendLine("  " + component.name + ": " + (dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : dropdown.value.ToString()));
+					text.AppendLine("  " + component.name + ": " + description);
 				}
 			}
 			return text.ToString().TrimEnd();
+		}
+
+		private static string Describe(object _value)
+		{
+			if (_value is UnityEngine.Object && !(UnityEngine.Object)_value)
+			{
+				return null;
+			}
+			if (_value is Text)
+			{
+				return ((Text)_value).text;
+			}
+			if (_value is Toggle)
+			{
+				return ((Toggle)_value).isOn.ToString();
+			}
+			if (_value is Dropdown)
+			{
+				Dropdown dropdown = (Dropdown)_value;
+				return dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : dropdown.value.ToString();
+			}
+			if (_value is GameObject)
+			{
+				return ((GameObject)_value).activeSelf ? "shown" : "hidden";
+			}
+			if (_value is string || _value is bool || _value is int || _value is float || _value is Enum)
+			{
+				return _value.ToString();
+			}
+			return null;
 		}
 
 		public static void Tap(Vector2 _position)

@@ -14,6 +14,24 @@ namespace Tests
 			return Directory.CreateTempSubdirectory("game-test-").FullName;
 		}
 
+		// Saved values that a start reads, written as the PlayerPrefs stand-in keeps them: ("CoreScore", 1000), ("LastUniverseName", "Desert").
+		public static void SetPrefs(string _dataDir, params (string key, object value)[] _values)
+		{
+			string path = Path.Combine(_dataDir, "PlayerPrefs.json");
+			System.Text.Json.Nodes.JsonObject prefs = File.Exists(path) ? (System.Text.Json.Nodes.JsonObject)System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(path)) : new System.Text.Json.Nodes.JsonObject();
+			foreach ((string key, object value) in _values)
+			{
+				prefs[key] = new System.Text.Json.Nodes.JsonObject { ["type"] = value is string ? "string" : value is float ? "float" : "int", ["value"] = System.Text.Json.Nodes.JsonValue.Create(value) };
+			}
+			File.WriteAllText(path, prefs.ToJsonString());
+		}
+
+		public static string Pref(string _dataDir, string _key)
+		{
+			System.Text.Json.Nodes.JsonNode prefs = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, "PlayerPrefs.json")));
+			return prefs[_key] == null ? null : prefs[_key]["value"].ToString();
+		}
+
 		public static string Run(string _dataDir, params string[] _commands)
 		{
 			ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")

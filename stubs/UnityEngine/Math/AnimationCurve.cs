@@ -6,23 +6,18 @@ namespace UnityEngine
 	[Serializable]
 	public struct Keyframe
 	{
-		[SerializeField] private float m_Time;
-		[SerializeField] private float m_Value;
-		[SerializeField] private float m_InTangent;
-		[SerializeField] private float m_OutTangent;
+		public float time;
+		public float value;
+		public float inSlope;
+		public float outSlope;
 
-		public Keyframe(float _time, float _value, float _inTangent = 0f, float _outTangent = 0f)
+		public Keyframe(float _time, float _value, float _inSlope = 0f, float _outSlope = 0f)
 		{
-			m_Time = _time;
-			m_Value = _value;
-			m_InTangent = _inTangent;
-			m_OutTangent = _outTangent;
+			time = _time;
+			value = _value;
+			inSlope = _inSlope;
+			outSlope = _outSlope;
 		}
-
-		public float time { get { return m_Time; } }
-		public float value { get { return m_Value; } }
-		public float inTangent { get { return m_InTangent; } }
-		public float outTangent { get { return m_OutTangent; } }
 	}
 
 	[Serializable]
@@ -57,7 +52,7 @@ namespace UnityEngine
 					float t = (_time - a.time) / dt;
 					float t2 = t * t;
 					float t3 = t2 * t;
-					return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * dt * a.outTangent + (-2 * t3 + 3 * t2) * b.value + (t3 - t2) * dt * b.inTangent;
+					return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * dt * a.outSlope + (-2 * t3 + 3 * t2) * b.value + (t3 - t2) * dt * b.inSlope;
 				}
 			}
 			return m_Curve[m_Curve.Length - 1].value;
