@@ -94,12 +94,22 @@ namespace Host
 			}
 			FieldInfo field = menu.GetType().GetField(_name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
 			Button button = field == null ? null : field.GetValue(menu) as Button;
-			if (button == null)
+			if (button != null)
 			{
-				return "no button " + _name + " on " + _menu;
+				button.onClick.Invoke();
+				return null;
 			}
-			button.onClick.Invoke();
-			return null;
+			// A button of an object inside the menu (a card, the egg) wired to that object's public method.
+			foreach (MonoBehaviour behaviour in menu.GetComponentsInChildren<MonoBehaviour>())
+			{
+				method = behaviour.GetType().GetMethod(_name, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+				if (method != null && behaviour != menu)
+				{
+					method.Invoke(behaviour, null);
+					return null;
+				}
+			}
+			return "no button " + _name + " on " + _menu;
 		}
 
 		// The menu's own fields (texts, toggles, dropdowns, objects shown or hidden, values), then the other texts under it.
