@@ -99,7 +99,14 @@ namespace Host
 				button.onClick.Invoke();
 				return null;
 			}
-			// A button of an object inside the menu (a card, the egg) wired to that object's public method.
+			// A press on a toggle turns it over, as Unity's Toggle does.
+			Toggle toggle = field == null ? null : field.GetValue(menu) as Toggle;
+			if (toggle != null)
+			{
+				toggle.isOn = !toggle.isOn;
+				return null;
+			}
+			// A button of an object inside the menu (the egg) wired to that object's public method.
 			foreach (MonoBehaviour behaviour in menu.GetComponentsInChildren<MonoBehaviour>())
 			{
 				method = behaviour.GetType().GetMethod(_name, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
@@ -109,7 +116,35 @@ namespace Host
 					return null;
 				}
 			}
+			// A button that the game wires at run time (a death card): the press on the object of that name.
+			foreach (Button inner in menu.GetComponentsInChildren<Button>())
+			{
+				if (inner.gameObject.name == _name)
+				{
+					inner.onClick.Invoke();
+					return null;
+				}
+			}
 			return "no button " + _name + " on " + _menu;
+		}
+
+		// A dropdown's option picked by its text, as a user picks it from the list.
+		public static string Choose(string _menu, string _name, string _option)
+		{
+			MenuBuilders.MenuAbstract menu = Menu(_menu);
+			if (menu == null)
+			{
+				return "no menu " + _menu;
+			}
+			FieldInfo field = menu.GetType().GetField(_name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
+			Dropdown dropdown = field == null ? null : field.GetValue(menu) as Dropdown;
+			int index = dropdown == null ? -1 : dropdown.options.FindIndex(o => o.text == _option);
+			if (index < 0)
+			{
+				return "no option " + _option + " in " + _name + " on " + _menu;
+			}
+			dropdown.value = index;
+			return null;
 		}
 
 		// The menu's own fields (texts, toggles, dropdowns, objects shown or hidden, values), then the other texts under it.
@@ -118,7 +153,7 @@ namespace Host
 			MenuBuilders.MenuAbstract menu = Menu(_menu);
 			if (menu == null)
 			{
-				return "no menu " + _menu;
+				return ShowObject(_menu);
 			}
 			StringBuilder text = new StringBuilder();
 			HashSet<object> shown = new HashSet<object>();
@@ -141,6 +176,34 @@ namespace Host
 				}
 			}
 			return text.ToString().TrimEnd();
+		}
+
+		// An object of the scene by its name (a universe's prop, the camera): each object under it, shown or hidden, with
+		// what its components keep.
+		private static string ShowObject(string _name)
+		{
+			StringBuilder text = new StringBuilder();
+			foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == _name || t.name == _name + "(Clone)"))
+			{
+				foreach (Transform item in root.GetComponentsInChildren<Transform>(true))
+				{
+					text.AppendLine("  " + item.name + (item.gameObject.activeSelf ? "" : " (hidden)") + " at " + item.position);
+					foreach (Component component in item.GetComponents<Component>().Where(c => !(c is Transform)))
+					{
+						text.Append("    " + component.GetType().Name);
+						for (Type type = component.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
+						{
+							foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+							{
+								string description = Describe(field.GetValue(component));
+								text.Append(description == null ? "" : " " + field.Name + "=" + description);
+							}
+						}
+						text.AppendLine(component is Behaviour && !((Behaviour)component).enabled ? " (disabled)" : "");
+					}
+				}
+			}
+			return text.Length == 0 ? "no menu or object " + _name : text.ToString().TrimEnd();
 		}
 
 		private static string Describe(object _value)
@@ -166,9 +229,17 @@ namespace Host
 			{
 				return ((GameObject)_value).activeSelf ? "shown" : "hidden";
 			}
-			if (_value is string || _value is bool || _value is int || _value is float || _value is Enum)
+			if (_value is Material)
+			{
+				return ((Material)_value).name;
+			}
+			if (_value is string || _value is bool || _value is int || _value is float || _value is Enum || _value is Vector3 || _value is Color)
 			{
 				return _value.ToString();
+			}
+			if (_value is IEnumerable<string> || _value is IDictionary<string, float> || _value is IDictionary<string, bool>)
+			{
+				return "[" + string.Join(",", ((System.Collections.IEnumerable)_value).Cast<object>()) + "]";
 			}
 			return null;
 		}
@@ -247,6 +318,10 @@ namespace Host
 					string error = Click(words[1], words[2]);
 					Engine.Frame();
 					return error;
+				case "choose":
+					string chosen = Choose(words[1], words[2], string.Join(" ", words.Skip(3)));
+					Engine.Frame();
+					return chosen;
 				case "focus":
 					Engine.Broadcast("OnApplicationFocus", bool.Parse(words[1]));
 					Engine.Frame();

@@ -126,11 +126,11 @@ namespace Foods
 			{
 				// Pool size equals foodCreationInstance, and Update indexes the pool up to that
 				// count, so the two must stay equal after Start.
-				foodInstanciates.Add(Instantiate(foods.Random()) as Food);
+				foodInstanciates.Add(Instantiate(foods.Random(), transform) as Food);
 			}
 			// The gift is instantiated once here; giftActivated keeps it from being spawned a
 			// second time in the same run.
-			giftInstanciate = Instantiate(gift) as Food;
+			giftInstanciate = Instantiate(gift, transform) as Food;
 
 
 
@@ -151,8 +151,6 @@ namespace Foods
 				while (cptShimAvailables > 0)
 				{
 					// On défini les variables de la zone de création
-					cptShimAvailables--;
-
 					// On défini la distance de la zone de détection en fonction du nombre de tentative
 					var foodCreationCollisionRange = Mathf.Lerp(foodCreationCollisionDistanceRange.y, foodCreationCollisionDistanceRange.x, (float)numberOfTry / foodCreationTryToMin);
 
@@ -229,6 +227,8 @@ namespace Foods
 							break;
 						}
 					}
+
+					cptShimAvailables--;
 				}
 
 

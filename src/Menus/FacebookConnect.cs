@@ -89,9 +89,8 @@ namespace Menus
 
 				stack.AddTask(
 					() => {
-						// One unload and two loads below, so three completions are expected, not
-						// four.
-						stack.EndTaskNeeded(3);
+						// One unload and three loads below, so four completions are expected.
+						stack.EndTaskNeeded(4);
 						MenuBuilders.Manager.Instance
 							.Unloader<FacebookConnect>()
 							.UnloadedDeleguate(stack.EndTask)

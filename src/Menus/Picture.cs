@@ -213,7 +213,7 @@ namespace Menus
 					{
 						// The task finishes only once the count of EndTask calls set here is
 						// reached by the unload and load callbacks.
-						stack.EndTaskNeeded(3);
+						stack.EndTaskNeeded(4);
 						MenuBuilders.DesignPatterns.Singleton<Manager>.Instance.Unloader <Picture>()
 							.UnloadedDeleguate(stack.EndTask)
 							.Unload();

@@ -49,18 +49,16 @@ namespace Menus
 			List<Item> itemList = new List<Item>();
 			foreach (Universes.Data data in core.UniverseList.List)
 			{
-				Item item = Instantiate(Resources.Load("Uis/UniverseSelections/Item") as Item);
+				Item item = Instantiate(Resources.Load<Item>("Uis/UniverseSelections/Item"));
 				item.InitializeUniverse(data, this);
 
 				itemList.Add(item);
 			}
 
 			scrollView.Populate(itemList);
-			// Selecting before subscribing means the initial selection does not fire
-			// ItemSelectedChanged, so the title and buttons keep their scene defaults until the
-			// first change.
-			scrollView.SelectItemInstant(core.CurrentUniverseNumberOnList);
+			// Subscribing before selecting, so the initial selection sets the title and buttons.
 			scrollView.itemSelectedChanged += ItemSelectedChanged;
+			scrollView.SelectItemInstant(core.CurrentUniverseNumberOnList);
 
 			this.UpdateNumberOfUniverses();
 		}

@@ -67,6 +67,7 @@ namespace Cores.Games
                 case Game.States.OnResume:
                 case Game.States.OnPause:
                 case Game.States.Pause:
+                case Game.States.AutoPause:
 
                     // All deltas are zero here, so the current counters stop as well.
                     delta = 0.0f;

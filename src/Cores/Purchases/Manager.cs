@@ -31,6 +31,9 @@ namespace Cores.Purchases
 
         public void Start()
         {
+            ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+            builder.AddProducts(Products.GenerateList(core.UniverseList));
+            UnityPurchasing.Initialize(this, builder);
         }
 
         /// <summary>

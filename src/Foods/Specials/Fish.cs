@@ -103,7 +103,7 @@ namespace Foods.Specials
 					if (timeRotation > 0f)
 					{
 						timeRotation -= Cores.Games.Time.Delta;
-						m_transform.RotateAround(Vector3.zero, transform.up, speedRotation * Cores.Games.Time.Delta * 10f);
+						m_transform.RotateAround(Vector3.zero, transform.up, rotationDirection * speedRotation * Cores.Games.Time.Delta * 10f);
 					}
 					else
 					{

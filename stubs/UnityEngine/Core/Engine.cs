@@ -104,6 +104,7 @@ namespace UnityEngine
 			Run("Update");
 			RunRoutines(false);
 			Run("LateUpdate");
+			RenderCameras();
 			RunRoutines(true);
 			RunDestroyQueue();
 			registry.RemoveAll(c => c.destroyed);
@@ -161,6 +162,20 @@ namespace UnityEngine
 		{
 			foreach (Component c in Ordered())
 				if (!c.destroyed && c.started && c.IsEnabled && c.gameObjectRef.activeInHierarchy) Send(c, message);
+		}
+
+		// Rendering: each enabled camera hands its image to the image effects on its object, as OnRenderImage(source, destination).
+		static void RenderCameras()
+		{
+			foreach (Component c in Ordered())
+			{
+				Camera camera = c as Camera;
+				if (camera == null || camera.destroyed || !camera.started || !camera.IsEnabled || !camera.gameObjectRef.activeInHierarchy) continue;
+				RenderTexture destination = camera.targetTexture;
+				RenderTexture source = destination != null ? new RenderTexture(destination.width, destination.height, 24) : new RenderTexture(Screen.width, Screen.height, 24);
+				foreach (Component effect in camera.gameObjectRef.components.ToArray())
+					if (effect is MonoBehaviour && !effect.destroyed && effect.started && effect.IsEnabled) Send(effect, "OnRenderImage", source, destination);
+			}
 		}
 
 		static void RunRoutines(bool endOfFrame)

@@ -25,6 +25,10 @@ namespace UnityEngine
 	{
 		[SerializeField] private Keyframe[] m_Curve = new Keyframe[0];
 
+		public AnimationCurve()
+		{
+		}
+
 		public AnimationCurve(params Keyframe[] _keys)
 		{
 			m_Curve = _keys;

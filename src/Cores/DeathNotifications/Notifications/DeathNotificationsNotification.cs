@@ -39,9 +39,8 @@ namespace Cores.DeathNotifications.Notifications
                 Cores.Saves.User.SetTryConnectLeaderboard(true);
                 stack.AddTask(new Stacks.Tasks.Task.Method(() =>
                 {
-                    // Three EndTask calls are expected: one menu load and two of the three
-                    // unloads, although four callbacks are wired.
-                    stack.EndTaskNeeded(3);
+                    // Four EndTask calls are expected: one menu load and three unloads.
+                    stack.EndTaskNeeded(4);
                     if (Singleton<Cores.Socials.Manager>.Instance.UnLogged)
                     {
                         MenuBuilders.DesignPatterns.Singleton<MenuBuilders.Manager>.Instance.Loader<Menus.FacebookConnect>().LoadedDeleguate(stack.EndTask).Load();

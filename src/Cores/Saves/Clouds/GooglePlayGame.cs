@@ -208,11 +208,11 @@ namespace Cores.Saves.Clouds
 
                                     ////
 
-                                    if (gameData.universeUnlocked.Count > Singleton<Core>.Instance.UniverseList.ListUnlocked.Count)
+                                    if (gameData.universeUnlocked.FindAll(_unlocked => _unlocked).Count > Singleton<Core>.Instance.UniverseList.ListUnlocked.Count)
                                     {
                                         newer = true;
                                     }
-                                    else if (gameData.universeUnlocked.Count == Singleton<Core>.Instance.UniverseList.ListUnlocked.Count)
+                                    else if (gameData.universeUnlocked.FindAll(_unlocked => _unlocked).Count == Singleton<Core>.Instance.UniverseList.ListUnlocked.Count)
                                     {
                                         if (gameData.score > User.GetCoreScore())
                                         {

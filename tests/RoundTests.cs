@@ -1,0 +1,118 @@
+using System.Globalization;
+using System.Text.RegularExpressions;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// A round in the Ice universe (Universes/Contents/Planet: radius 2, a rock on the snake's way round).
+	public class RoundTests
+	{
+		static string IceData()
+		{
+			string data = HostRun.NewDataDir();
+			HostRun.SetPrefs(data, ("TutorialMoveDone", 1), ("TutorialPowerDone", 1), ("SettingsLoadGraphicsDetection", 0), ("AppVersion", "0.8.5"),
+				("CoreScore", 1000), ("Universe003Unlocked", 1), ("LastUniverseName", "Ice"));
+			return data;
+		}
+
+		static int LastScore(string _output, string _state)
+		{
+			MatchCollection matches = Regex.Matches(_output, "game=" + _state + " score=(\\d+) ");
+			Assert.NotEmpty(matches);
+			return int.Parse(matches[matches.Count - 1].Groups[1].Value);
+		}
+
+		[Fact]
+		public void ARoundEatsScoresDiesAndPlaysAgain()
+		{
+			string data = IceData();
+			string output = HostRun.Run(data, "wait 9", "tap", "wait 3", "show ScoreGame", "wait 6", "click Death ButtonContinue", "wait 5");
+
+			int running = LastScore(output, "Run");
+			Assert.True(running > 0, output);
+			Assert.Contains("gameScore: " + running.ToString("000"), output);
+
+			int score = LastScore(output, "Death");
+			Assert.Contains("game=Death score=" + score + " points=" + (1000 + score) + " universe=Ice menus=Death,", output);
+			Assert.Equal(score.ToString(), HostRun.Pref(data, "Universe003BestScore"));
+			Assert.Equal("1", HostRun.Pref(data, "NumberGame"));
+			Assert.True(float.Parse(HostRun.Pref(data, "PlayingTime"), CultureInfo.InvariantCulture) > 1f);
+			Assert.Equal((1000 + score).ToString(), HostRun.Pref(data, "CoreScore"));
+
+			Assert.EndsWith("core=Ready/Default game=Idle score=0 points=" + (1000 + score) + " universe=Ice menus=Home,ScoreCore", output.TrimEnd());
+		}
+
+		[Fact]
+		public void PauseHoldsTheRoundUntilTheCountdownResumesIt()
+		{
+			string output = HostRun.Run(IceData(), "wait 9", "tap", "wait 1", "click Game ButtonPause", "wait 20", "click Picture ButtonBack", "wait 3");
+
+			Assert.Contains("game=Pause score=0 points=1000 universe=Ice menus=Picture", output);
+			Assert.Contains("game=OnResume score=0 points=1000 universe=Ice menus=PauseCounter", output);
+			Assert.EndsWith("game=Run score=" + LastScore(output, "Run") + " points=1000 universe=Ice menus=Game,ScoreGame", output.TrimEnd());
+		}
+
+		[Fact]
+		public void AutoPauseKeepsTheGameClockStill()
+		{
+			Engine.Reset();
+			string data = IceData();
+			Engine.DataPath = data;
+			Cores.Socials.Data.url = Stubs.LeaderboardServer.LeaderboardServer.Start(Cores.Socials.Data.presalt, Cores.Socials.Data.postsalt);
+			try
+			{
+				GameHost.Start();
+				GameHost.Execute("wait 9");
+				GameHost.Execute("tap");
+				GameHost.Execute("wait 1");
+				Assert.Equal(Cores.Game.States.Run, Cores.Game.Instance.State);
+
+				GameHost.Execute("focus false");
+				float current = Cores.Games.Time.Current;
+				float play = Cores.Games.Time.CurrentPlay;
+				GameHost.Execute("wait 3");
+				Assert.Equal(Cores.Game.States.AutoPause, Cores.Game.Instance.State);
+				Assert.Equal(current, Cores.Games.Time.Current);
+				Assert.Equal(play, Cores.Games.Time.CurrentPlay);
+
+				GameHost.Execute("focus true");
+				GameHost.Execute("wait 3");
+				Assert.Equal(Cores.Game.States.Run, Cores.Game.Instance.State);
+				Assert.True(Cores.Games.Time.CurrentPlay > play);
+			}
+			finally
+			{
+				Stubs.LeaderboardServer.LeaderboardServer.Stop();
+				Engine.Reset();
+			}
+		}
+
+		[Fact]
+		public void AReloadedUniverseTakesItsFoodAway()
+		{
+			Engine.Reset();
+			Engine.DataPath = IceData();
+			Cores.Socials.Data.url = Stubs.LeaderboardServer.LeaderboardServer.Start(Cores.Socials.Data.presalt, Cores.Socials.Data.postsalt);
+			try
+			{
+				GameHost.Start();
+				GameHost.Execute("wait 9");
+				GameHost.Execute("tap");
+				GameHost.Execute("wait 2");
+				Assert.NotEmpty(Object.FindObjectsOfType<Foods.Food>());
+
+				Cores.Core.Instance.LoadUniverseDefault();
+				GameHost.Execute("wait 3");
+				Assert.True(Cores.Core.Instance.CurrentUniverse);
+				Assert.Empty(Object.FindObjectsOfType<Foods.Food>());
+			}
+			finally
+			{
+				Stubs.LeaderboardServer.LeaderboardServer.Stop();
+				Engine.Reset();
+			}
+		}
+	}
+}
