@@ -44,9 +44,11 @@ namespace Host
 			}
 		}
 
+		// Unity's first scene holds the Core; the leaderboard server stand-in takes the place of the code's own address.
 		public static Cores.Core Start()
 		{
 			Setup();
+			Cores.Socials.Data.url = Stubs.LeaderboardServer.LeaderboardServer.Start(Cores.Socials.Data.presalt, Cores.Socials.Data.postsalt);
 			return Cores.Core.Instance;
 		}
 

@@ -8,7 +8,6 @@ namespace Host
 	{
 		public static int Main(string[] _args)
 		{
-			Cores.Socials.Data.url = Stubs.LeaderboardServer.LeaderboardServer.Start(Cores.Socials.Data.presalt, Cores.Socials.Data.postsalt);
 			GameHost.Start();
 			GameHost.Frames(1f / GameHost.FramesPerSecond);
 			Console.WriteLine(GameHost.Status());

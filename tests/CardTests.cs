@@ -19,10 +19,7 @@ namespace Tests
 		{
 			string data = HostRun.NewDataDir();
 			HostRun.SetPrefs(data, _prefs.Append(("SettingsLoadGraphicsDetection", 0)).ToArray());
-			Engine.Reset();
-			Engine.DataPath = data;
-			Cores.Socials.Data.url = Stubs.LeaderboardServer.LeaderboardServer.Start(Cores.Socials.Data.presalt, Cores.Socials.Data.postsalt);
-			Core core = GameHost.Start();
+			Core core = HostRun.StartInProcess(data);
 			GameHost.Frames(3f);
 			return core;
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -30,6 +31,15 @@ namespace Tests
 		{
 			System.Text.Json.Nodes.JsonNode prefs = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(_dataDir, "PlayerPrefs.json")));
 			return prefs[_key] == null ? null : prefs[_key]["value"].ToString();
+		}
+
+		// The start in this process, on _dataDir, through the host's own registration: for tests that look inside.
+		public static Cores.Core StartInProcess(string _dataDir)
+		{
+			Engine.Reset();
+			Engine.DataPath = _dataDir;
+			Utils.EventSystemManager.EnableClick();
+			return Host.GameHost.Start();
 		}
 
 		public static string Run(string _dataDir, params string[] _commands)

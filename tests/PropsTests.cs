@@ -22,10 +22,7 @@ namespace Tests
 			{
 				((System.Collections.IList)type.GetFields(BindingFlags.NonPublic | BindingFlags.Static).Single(f => f.FieldType.IsGenericType).GetValue(null)).Clear();
 			}
-			Engine.Reset();
-			Engine.DataPath = data;
-			Cores.Socials.Data.url = Stubs.LeaderboardServer.LeaderboardServer.Start(Cores.Socials.Data.presalt, Cores.Socials.Data.postsalt);
-			GameHost.Start();
+			HostRun.StartInProcess(data);
 			GameHost.Frames(5f);
 		}
 

@@ -57,62 +57,39 @@ namespace Tests
 		[Fact]
 		public void AutoPauseKeepsTheGameClockStill()
 		{
-			Engine.Reset();
-			string data = IceData();
-			Engine.DataPath = data;
-			Cores.Socials.Data.url = Stubs.LeaderboardServer.LeaderboardServer.Start(Cores.Socials.Data.presalt, Cores.Socials.Data.postsalt);
-			try
-			{
-				GameHost.Start();
-				GameHost.Execute("wait 9");
-				GameHost.Execute("tap");
-				GameHost.Execute("wait 1");
-				Assert.Equal(Cores.Game.States.Run, Cores.Game.Instance.State);
+			HostRun.StartInProcess(IceData());
+			GameHost.Execute("wait 9");
+			GameHost.Execute("tap");
+			GameHost.Execute("wait 1");
+			Assert.Equal(Cores.Game.States.Run, Cores.Game.Instance.State);
 
-				GameHost.Execute("focus false");
-				float current = Cores.Games.Time.Current;
-				float play = Cores.Games.Time.CurrentPlay;
-				GameHost.Execute("wait 3");
-				Assert.Equal(Cores.Game.States.AutoPause, Cores.Game.Instance.State);
-				Assert.Equal(current, Cores.Games.Time.Current);
-				Assert.Equal(play, Cores.Games.Time.CurrentPlay);
+			GameHost.Execute("focus false");
+			float current = Cores.Games.Time.Current;
+			float play = Cores.Games.Time.CurrentPlay;
+			GameHost.Execute("wait 3");
+			Assert.Equal(Cores.Game.States.AutoPause, Cores.Game.Instance.State);
+			Assert.Equal(current, Cores.Games.Time.Current);
+			Assert.Equal(play, Cores.Games.Time.CurrentPlay);
 
-				GameHost.Execute("focus true");
-				GameHost.Execute("wait 3");
-				Assert.Equal(Cores.Game.States.Run, Cores.Game.Instance.State);
-				Assert.True(Cores.Games.Time.CurrentPlay > play);
-			}
-			finally
-			{
-				Stubs.LeaderboardServer.LeaderboardServer.Stop();
-				Engine.Reset();
-			}
+			GameHost.Execute("focus true");
+			GameHost.Execute("wait 3");
+			Assert.Equal(Cores.Game.States.Run, Cores.Game.Instance.State);
+			Assert.True(Cores.Games.Time.CurrentPlay > play);
 		}
 
 		[Fact]
 		public void AReloadedUniverseTakesItsFoodAway()
 		{
-			Engine.Reset();
-			Engine.DataPath = IceData();
-			Cores.Socials.Data.url = Stubs.LeaderboardServer.LeaderboardServer.Start(Cores.Socials.Data.presalt, Cores.Socials.Data.postsalt);
-			try
-			{
-				GameHost.Start();
-				GameHost.Execute("wait 9");
-				GameHost.Execute("tap");
-				GameHost.Execute("wait 2");
-				Assert.NotEmpty(Object.FindObjectsOfType<Foods.Food>());
+			HostRun.StartInProcess(IceData());
+			GameHost.Execute("wait 9");
+			GameHost.Execute("tap");
+			GameHost.Execute("wait 2");
+			Assert.NotEmpty(Object.FindObjectsOfType<Foods.Food>());
 
-				Cores.Core.Instance.LoadUniverseDefault();
-				GameHost.Execute("wait 3");
-				Assert.True(Cores.Core.Instance.CurrentUniverse);
-				Assert.Empty(Object.FindObjectsOfType<Foods.Food>());
-			}
-			finally
-			{
-				Stubs.LeaderboardServer.LeaderboardServer.Stop();
-				Engine.Reset();
-			}
+			Cores.Core.Instance.LoadUniverseDefault();
+			GameHost.Execute("wait 3");
+			Assert.True(Cores.Core.Instance.CurrentUniverse);
+			Assert.Empty(Object.FindObjectsOfType<Foods.Food>());
 		}
 	}
 }

@@ -18,10 +18,7 @@ namespace Tests
 		// The start, in this process, on _dataDir, up to the end of its first frames.
 		static void Start(string _dataDir, float _seconds)
 		{
-			Engine.Reset();
-			Engine.DataPath = _dataDir;
-			Cores.Socials.Data.url = Stubs.LeaderboardServer.LeaderboardServer.Start(Cores.Socials.Data.presalt, Cores.Socials.Data.postsalt);
-			Host.GameHost.Start();
+			HostRun.StartInProcess(_dataDir);
 			Host.GameHost.Frames(_seconds);
 		}
 

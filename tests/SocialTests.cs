@@ -34,22 +34,17 @@ namespace Tests
 		// The game started in this process through the host's own registration, on the home screen.
 		static void StartAtHome(Action _test, params (string key, object value)[] _prefs)
 		{
-			Engine.Reset();
-			Engine.DataPath = DataDir(_prefs);
-			Utils.EventSystemManager.EnableClick();
 			FB.ResetForTests();
 			PlayGamesPlatform.ResetForTests();
-			Cores.Socials.Data.url = Stubs.LeaderboardServer.LeaderboardServer.Start(Cores.Socials.Data.presalt, Cores.Socials.Data.postsalt);
 			try
 			{
-				Host.GameHost.Start();
+				HostRun.StartInProcess(DataDir(_prefs));
 				Assert.Null(Host.GameHost.Execute("wait 3"));
 				_test();
 			}
 			finally
 			{
 				FB.ResetForTests();
-				Stubs.LeaderboardServer.LeaderboardServer.Stop();
 			}
 		}
 

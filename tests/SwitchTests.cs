@@ -30,23 +30,12 @@ namespace Tests
 		// The game started in this process through the host's own registration, on Garden, in the Switch menu.
 		static void StartInSwitch(Action _test, params (string key, object value)[] _prefs)
 		{
-			Engine.Reset();
-			Engine.DataPath = DataDir(_prefs);
-			Utils.EventSystemManager.EnableClick();
-			Cores.Socials.Data.url = Stubs.LeaderboardServer.LeaderboardServer.Start(Cores.Socials.Data.presalt, Cores.Socials.Data.postsalt);
-			try
+			HostRun.StartInProcess(DataDir(_prefs));
+			foreach (string command in ToSwitch)
 			{
-				Host.GameHost.Start();
-				foreach (string command in ToSwitch)
-				{
-					Assert.Null(Host.GameHost.Execute(command));
-				}
-				_test();
+				Assert.Null(Host.GameHost.Execute(command));
 			}
-			finally
-			{
-				Stubs.LeaderboardServer.LeaderboardServer.Stop();
-			}
+			_test();
 		}
 
 		static T Field<T>(string _name)

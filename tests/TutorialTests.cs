@@ -38,9 +38,7 @@ namespace Tests
 		{
 			string data = HostRun.NewDataDir();
 			HostRun.SetPrefs(data, ("SettingsLoadGraphicsDetection", 0), ("TutorialMoveDone", 1), ("TutorialPowerDone", 1), ("Universe001Played", 1));
-			Engine.Reset();
-			Engine.DataPath = data;
-			GameHost.Start();
+			HostRun.StartInProcess(data);
 			GameHost.Execute("wait 3");
 			GameHost.Execute("tap");
 			GameHost.Execute("wait 1");
