@@ -13,6 +13,7 @@ namespace Host
 	public static class GameHost
 	{
 		public const int FramesPerSecond = 60;
+		public const float PressSeconds = 0.25f;
 
 		// Project settings that the scripts rely on.
 		public static void Setup()
@@ -317,8 +318,9 @@ namespace Host
 					Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
 					return null;
 				case "click":
+					// A finger's press takes a quarter of a second, past the game's own 0.2 s lock on clicks.
 					string error = Click(words[1], words[2]);
-					Engine.Frame();
+					Frames(PressSeconds);
 					return error;
 				case "choose":
 					string chosen = Choose(words[1], words[2], string.Join(" ", words.Skip(3)));

@@ -47,7 +47,7 @@ namespace Tests
 		[Fact]
 		public void PauseHoldsTheRoundUntilTheCountdownResumesIt()
 		{
-			string output = HostRun.Run(IceData(), "wait 9", "tap", "wait 1", "click Game ButtonPause", "wait 20", "click Picture ButtonBack", "wait 3");
+			string output = HostRun.Run(IceData(), "wait 9", "tap", "wait 1", "click Game ButtonPause", "wait 20", "click Picture ButtonBack", "wait 4");
 
 			Assert.Contains("game=Pause score=0 points=1000 universe=Ice menus=Picture", output);
 			Assert.Contains("game=OnResume score=0 points=1000 universe=Ice menus=PauseCounter", output);
@@ -72,7 +72,7 @@ namespace Tests
 			Assert.Equal(play, Cores.Games.Time.CurrentPlay);
 
 			GameHost.Execute("focus true");
-			GameHost.Execute("wait 3");
+			GameHost.Execute("wait 4");
 			Assert.Equal(Cores.Game.States.Run, Cores.Game.Instance.State);
 			Assert.True(Cores.Games.Time.CurrentPlay > play);
 		}

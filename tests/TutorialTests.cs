@@ -51,7 +51,7 @@ namespace Tests
 			Assert.NotNull(player.Power.HelpClip);
 			Assert.Same(player.Power.HelpClip, GameHost.Menu("PowerHelp").GetComponentInChildren<UnityEngine.Video.VideoPlayer>().clip);
 			GameHost.Execute("click PowerHelp ButtonClose");
-			GameHost.Execute("wait 2");
+			GameHost.Execute("wait 4");
 			Assert.True(Cores.Game.Instance.OnStateRun);
 
 			Transform band = GameHost.Menu("PowerUp").transform.Cast<Transform>().First(t => t.name == "powerUpBand");
@@ -92,7 +92,7 @@ namespace Tests
 		{
 			string data = HostRun.NewDataDir();
 			HostRun.SetPrefs(data, ("SettingsLoadGraphicsDetection", 0), ("TutorialMoveDone", 1), ("TutorialPowerDone", 1), ("Universe001Played", 1));
-			string output = HostRun.Run(data, "wait 3", "tap", "wait 0.5", "click Game ButtonPause", "wait 1", "click Picture ButtonScreenshot", "wait 4", "click Picture ButtonBack", "wait 2");
+			string output = HostRun.Run(data, "wait 3", "tap", "wait 0.5", "click Game ButtonPause", "wait 1", "click Picture ButtonScreenshot", "wait 4", "click Picture ButtonBack", "wait 4");
 			string path = System.IO.Path.Combine(data, "persistent", "SnakySnake_Screenshot.jpg");
 			Assert.True(File.Exists(path));
 			Assert.Contains("[Android] new java.io.File(\"" + path + "\")", output);
