@@ -288,11 +288,10 @@ namespace Host
 
 		public static void Key(KeyCode _key)
 		{
-			Input.SetKeys(new[] { _key }, new[] { _key }, new KeyCode[0]);
+			Input.SetKeys(new[] { _key }, new[] { _key });
 			Engine.Frame();
-			Input.SetKeys(new KeyCode[0], new KeyCode[0], new[] { _key });
+			Input.SetKeys(new KeyCode[0], new KeyCode[0]);
 			Engine.Frame();
-			Input.SetKeys(new KeyCode[0], new KeyCode[0], new KeyCode[0]);
 		}
 
 		// One typed command; returns what it prints before the status line, or null.

@@ -63,19 +63,6 @@ namespace GooglePlayGames
 			configuration = new PlayGamesClientConfiguration();
 		}
 
-		// Stand-in only: what the game has reported so far.
-		public int AchievementStepsForTests(string _achievementId)
-		{
-			achievementSteps.TryGetValue(_achievementId, out int steps);
-			return steps;
-		}
-
-		public ulong EventCountForTests(string _eventId)
-		{
-			events.counts.TryGetValue(_eventId, out ulong count);
-			return count;
-		}
-
 		public void Authenticate(Action<bool> _callback, bool _silent)
 		{
 			Stubs.NextFrame.Run(() =>

@@ -16,11 +16,6 @@ namespace UnityEngine.Purchasing
 			return new ConfigurationBuilder();
 		}
 
-		public ConfigurationBuilder AddProduct(string id, ProductType type)
-		{
-			return AddProducts(new[] { new ProductDefinition(id, type) });
-		}
-
 		public ConfigurationBuilder AddProducts(IEnumerable<ProductDefinition> products)
 		{
 			foreach (ProductDefinition product in products)

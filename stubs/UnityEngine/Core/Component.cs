@@ -67,8 +67,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return enabledValue && gameObjectRef.activeInHierarchy; } }
-
 		internal override bool IsEnabled { get { return enabledValue; } }
 	}
 }

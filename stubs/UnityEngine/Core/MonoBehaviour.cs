@@ -34,12 +34,6 @@ namespace UnityEngine
 			return StartCoroutine((IEnumerator)method.Invoke(this, null));
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null) routine.done = true;
-		}
-
-		public void StopAllCoroutines() { Engine.StopRoutines(this); }
 	}
 
 	public class YieldInstruction

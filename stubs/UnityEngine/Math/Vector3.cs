@@ -46,9 +46,6 @@ namespace UnityEngine
 			return mag > kEpsilon ? value / mag : zero;
 		}
 
-		public static float Magnitude(Vector3 vector) => vector.magnitude;
-		public static float SqrMagnitude(Vector3 vector) => vector.sqrMagnitude;
-
 		public static float Dot(Vector3 lhs, Vector3 rhs) => lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
 
 		public static Vector3 Cross(Vector3 lhs, Vector3 rhs)
@@ -169,10 +166,6 @@ namespace UnityEngine
 				return zero;
 			return onNormal * (Dot(vector, onNormal) / sqr);
 		}
-
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) => vector - Project(vector, planeNormal);
-
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) => inDirection - 2f * Dot(inNormal, inDirection) * inNormal;
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator: it remembers its parameters (triggers, bools, floats, integers) and speed; there is no state machine, so a trigger stays set until it is reset.
+// Stand-in for Unity's Animator: it remembers its triggers, bools and speed; there is no state machine, so a trigger stays set until it is reset.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,14 +7,11 @@ namespace UnityEngine
 	{
 		private readonly HashSet<string> triggers = new HashSet<string>();
 		private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		private readonly Dictionary<string, int> integers = new Dictionary<string, int>();
 		private float m_Speed = 1f;
 
 		public float speed { get { return m_Speed; } set { m_Speed = value; } }
 
 		public void SetTrigger(string name) { triggers.Add(name); }
-		public void ResetTrigger(string name) { triggers.Remove(name); }
 
 		public void SetBool(string name, bool value) { bools[name] = value; }
 
@@ -23,12 +20,6 @@ namespace UnityEngine
 		{
 			return triggers.Contains(name) || (bools.TryGetValue(name, out bool value) && value);
 		}
-
-		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { return floats.TryGetValue(name, out float value) ? value : 0f; }
-
-		public void SetInteger(string name, int value) { integers[name] = value; }
-		public int GetInteger(string name) { return integers.TryGetValue(name, out int value) ? value : 0; }
 
 		// There are no states to play.
 		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }

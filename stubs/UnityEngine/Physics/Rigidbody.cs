@@ -29,13 +29,10 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		[SerializeField] float m_Mass = 1f;
-		[SerializeField] bool m_UseGravity = true;
 		[SerializeField] bool m_IsKinematic;
 		[SerializeField] RigidbodyConstraints m_Constraints;
 
 		public float mass { get => m_Mass; set => m_Mass = value; }
-		public bool useGravity { get => m_UseGravity; set => m_UseGravity = value; }
-		public bool isKinematic { get => m_IsKinematic; set => m_IsKinematic = value; }
 		public RigidbodyConstraints constraints { get => m_Constraints; set => m_Constraints = value; }
 		public Vector3 velocity { get; set; }
 

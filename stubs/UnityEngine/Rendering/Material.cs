@@ -38,13 +38,10 @@ namespace UnityEngine
 		public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
 
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { return floats.TryGetValue(name, out float value) ? value : 0f; }
 
 		// As in Unity, integers are kept as floats.
 		public void SetInt(string name, int value) { floats[name] = value; }
-		public int GetInt(string name) { return (int)GetFloat(name); }
 
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
-		public Texture GetTexture(string name) { return textures.TryGetValue(name, out Texture value) ? value : null; }
 	}
 }

@@ -8,8 +8,6 @@ namespace UnityEngine
 		// Stand-in only: settable, so that the host gives the project's quality levels.
 		public static string[] names { get; set; } = new string[0];
 
-		public static int GetQualityLevel() { return level; }
-
 		// Kept within the project's levels when the host has given them.
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true)
 		{

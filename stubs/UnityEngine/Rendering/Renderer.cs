@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
-		public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
-
 		// As in Unity, reading material gives this renderer its own copy of the shared material.
 		public Material material
 		{

@@ -72,10 +72,6 @@ namespace UnityEngine
 			return BlankImage.Jpeg(tex.width, tex.height);
 		}
 
-		public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable = false)
-		{
-			return tex.Load(data);
-		}
 	}
 
 	public class RenderTexture : Texture
@@ -106,7 +102,5 @@ namespace UnityEngine
 		}
 
 		public void Release() { created = false; }
-
-		public bool IsCreated() { return created; }
 	}
 }

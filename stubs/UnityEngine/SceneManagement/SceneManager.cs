@@ -15,7 +15,6 @@ namespace UnityEngine.SceneManagement
 
 		public string name { get { return data == null ? null : data.name; } }
 
-		public bool isLoaded { get { return data != null && data.loaded; } }
 	}
 
 	public static class SceneManager

@@ -8,11 +8,9 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] private Material m_Material;
 		[SerializeField] private Color m_Color = Color.white;
-		[SerializeField] private bool m_RaycastTarget = true;
 
 		public virtual Material material { get { return m_Material; } set { m_Material = value; } }
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-		public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
 
 		// The core gives a GameObject a RectTransform when a component requires one.
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
@@ -38,10 +36,8 @@ namespace UnityEngine.UI
 	public class Image : MaskableGraphic
 	{
 		[SerializeField] private Sprite m_Sprite;
-		[SerializeField] private float m_FillAmount = 1f;
 
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 	}
 
 	public class RawImage : MaskableGraphic

@@ -9,15 +9,9 @@ namespace UnityEngine.UI
 	[Serializable]
 	public class AnimationTriggers
 	{
-		[SerializeField] private string m_NormalTrigger = "Normal";
 		[SerializeField] private string m_HighlightedTrigger = "Highlighted";
-		[SerializeField] private string m_PressedTrigger = "Pressed";
-		[SerializeField] private string m_DisabledTrigger = "Disabled";
 
-		public string normalTrigger { get { return m_NormalTrigger; } set { m_NormalTrigger = value; } }
 		public string highlightedTrigger { get { return m_HighlightedTrigger; } set { m_HighlightedTrigger = value; } }
-		public string pressedTrigger { get { return m_PressedTrigger; } set { m_PressedTrigger = value; } }
-		public string disabledTrigger { get { return m_DisabledTrigger; } set { m_DisabledTrigger = value; } }
 	}
 
 	public class Selectable : UIBehaviour
@@ -27,8 +21,6 @@ namespace UnityEngine.UI
 
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 		public AnimationTriggers animationTriggers { get { return m_AnimationTriggers; } set { m_AnimationTriggers = value; } }
-
-		public virtual bool IsInteractable() { return m_Interactable; }
 	}
 
 	public class Button : Selectable
