@@ -111,7 +111,7 @@ namespace UnityEngine
 			routines.RemoveAll(r => r.done);
 		}
 
-		// Drops every object without messages and clears time, scenes, queues and caches. Registered scenes and settings stay.
+		// Drops every object without messages and clears time, the random sequence, scenes, queues and caches. Registered scenes and settings stay.
 		public static void Reset()
 		{
 			foreach (Component c in registry)
@@ -126,6 +126,7 @@ namespace UnityEngine
 			messageDepth = constructing = assetDepth = 0;
 			ResetScenes();
 			Time.Reset();
+			Random.InitState(0);
 			QuitRequested = false;
 			PlayerPrefs.ClearCache();
 			Resources.ClearCache();
