@@ -10,8 +10,8 @@ using Types = Cores.DeathNotifications.NotificationType.Types;
 
 namespace Tests
 {
-	// The death screen's cards. The host's `click` reaches no card (its Button is wired at run time), so these run the
-	// game in this process through the host's own start and frames, and press a card's Button as Unity's UI does.
+	// The death screen's cards, with the game in this process through the host's own start and frames, to look at the
+	// cards that the manager picks; a card is pressed through its Button as Unity's UI does.
 	public class CardTests
 	{
 		// The game on fresh saved values, as the host starts it, up to its Home menu.
