@@ -16,7 +16,7 @@ namespace Host
 		public const float PressSeconds = 0.25f;
 
 		// Project settings that the scripts rely on.
-		public static void Setup()
+		private static void Setup()
 		{
 			string[] layers = new string[32];
 			foreach (SmartTagsAndLayers.Layer layer in SmartTagsAndLayers.Layers.List)
