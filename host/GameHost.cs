@@ -186,7 +186,7 @@ namespace Host
 		private static string ShowObject(string _name)
 		{
 			StringBuilder text = new StringBuilder();
-			foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == _name || t.name == _name + "(Clone)"))
+			foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().SelectMany(t => t.GetComponentsInChildren<Transform>(true)).Distinct().Where(t => t.name == _name || t.name == _name + "(Clone)"))
 			{
 				foreach (Transform item in root.GetComponentsInChildren<Transform>(true))
 				{

@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Host;
 using UnityEngine;
@@ -90,6 +91,25 @@ namespace Tests
 			GameHost.Execute("wait 3");
 			Assert.True(Cores.Core.Instance.CurrentUniverse);
 			Assert.Empty(Object.FindObjectsOfType<Foods.Food>());
+		}
+
+		[Fact]
+		public void AUniverseReloadedAfterADeathHasItsOwnMusicAndInstances()
+		{
+			HostRun.StartInProcess(IceData());
+			foreach (string command in new[] { "wait 9", "tap", "wait 10", "click Death ButtonContinue", "wait 5", "click Home ButtonSettings", "wait 2" })
+			{
+				Assert.Null(GameHost.Execute(command));
+			}
+			Assert.Same(Object.FindObjectsOfType<Universes.Universe>().Single(), Universes.Universe.Instance);
+			Assert.Same(Object.FindObjectsOfType<Players.Player>().Single(), Players.Player.Instance);
+			Assert.Same(Object.FindObjectsOfType<Foods.Manager>().Single(), Foods.Manager.Instance);
+
+			GameObject ambient = Object.FindObjectsOfType<Ambiants.Ambient>().Single().gameObject;
+			GameHost.Execute("click Settings musicToggle");
+			Assert.False(ambient.activeSelf);
+			GameHost.Execute("click Settings musicToggle");
+			Assert.True(ambient.activeSelf);
 		}
 	}
 }

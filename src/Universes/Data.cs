@@ -95,13 +95,14 @@ namespace Universes
 		}
 
 		/// <summary>
-		/// Removes the content, tells the Core, then ends the stack's task.
+		/// Removes the content at once, as an unloaded scene is gone before the next one loads,
+		/// tells the Core, then ends the stack's task.
 		/// </summary>
 		public void Unload(Stack _stack)
 		{
 			if (content != null)
 			{
-				Destroy(content);
+				DestroyImmediate(content);
 				content = null;
 			}
 			Singleton<Cores.Core>.Instance.UniverseUnloaded();
