@@ -62,14 +62,15 @@ namespace Tests
 		{
 			string data = SavedData();
 			Menus.Settings settings = OpenSettings(data);
-			// The label's asset as a translator fills it: the scene's reference is the loaded asset.
-			typeof(SmartLanguages.Data).GetField("french", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Resources.Load<SmartLanguages.Data>("Languages/SettingsButtonGraphicsDetectionLabel"), "Détection graphique");
 			Text label = settings.GetComponentsInChildren<Text>().Single(t => t.name == "ButtonGraphicsDetectionLabel");
 			Assert.Equal("Graphics detection", label.text);
 
 			Choose(Field<Dropdown>(settings, "languageDropdown"), "Français");
 			Assert.Equal("Détection graphique", label.text);
 			Assert.Equal("Français", HostRun.Pref(data, "SettingsLanguage"));
+
+			Choose(Field<Dropdown>(settings, "languageDropdown"), "Español");
+			Assert.Equal("Detección gráfica", label.text);
 		}
 
 		[Fact]
