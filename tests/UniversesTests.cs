@@ -27,7 +27,7 @@ namespace Tests
 			list.Initialize(Data.Force.Default, Data.Force.Default);
 			Assert.Equal(new[] { "Garden" }, Names(list.ListUnlocked));
 			Assert.Equal(new[] { "Desert", "Ice" }, Names(list.ListLocked));
-			Assert.Equal(Names(list.ListLocked), Names(list.ListUnlockable));
+			Assert.Equal(new[] { "Desert" }, Names(list.ListUnlockable));
 
 			list.SearchByName("Desert").Unlock();
 			Engine.DataPath = Engine.DataPath;

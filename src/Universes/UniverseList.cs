@@ -20,10 +20,10 @@ namespace Universes
 		public List<Data> ListLocked { get { return list.FindAll(data => !data.Unlocked); } }
 
 		/// <summary>
-		/// The universes an egg can give: every locked one, so that the egg offered while
-		/// ListLocked is not empty always has one to open.
+		/// The universes an egg can give: the locked ones that are not for sale, which the store
+		/// alone unlocks.
 		/// </summary>
-		public List<Data> ListUnlockable { get { return ListLocked; } }
+		public List<Data> ListUnlockable { get { return list.FindAll(data => !data.Unlocked && !data.Purchasable); } }
 
 		/// <summary>
 		/// Default keeps the saved state; Unlock and Lock force every universe (first argument)
