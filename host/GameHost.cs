@@ -81,13 +81,21 @@ namespace Host
 			return "core=" + state + "/" + core.Circumstance + " game=" + game.State + " score=" + game.Score + " points=" + core.Score + " universe=" + (core.CurrentUniverse ? core.CurrentUniverse.UniversData.name : "none") + " menus=" + menus;
 		}
 
-		// Where Unity's scene wires a button, the press is the menu's public method or its Button's onClick.
+		// Where Unity's scene wires a button, the press is the menu's public method or its Button's onClick. Where the
+		// menu holds the button or toggle (named after the method that it calls), the press goes only to one that is shown
+		// and interactable, as Unity's UI sends it.
 		public static string Click(string _menu, string _name)
 		{
 			MenuBuilders.MenuAbstract menu = Menu(_menu);
 			if (menu == null)
 			{
 				return "no menu " + _menu;
+			}
+			Selectable[] controls = menu.GetComponentsInChildren<Selectable>(true).Where(s => s.name == _name).ToArray();
+			Selectable control = controls.FirstOrDefault(s => Unpressable(s) == null);
+			if (controls.Length > 0 && control == null)
+			{
+				return Unpressable(controls[0]);
 			}
 			MethodInfo method = menu.GetType().GetMethod(_name, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
 			if (method != null)
@@ -96,17 +104,21 @@ namespace Host
 				return null;
 			}
 			FieldInfo field = menu.GetType().GetField(_name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
-			Button button = field == null ? null : field.GetValue(menu) as Button;
-			if (button != null)
+			control = field != null && field.GetValue(menu) is Selectable ? (Selectable)field.GetValue(menu) : control;
+			if (control != null && Unpressable(control) != null)
 			{
-				button.onClick.Invoke();
-				return null;
+				return Unpressable(control);
 			}
 			// A press on a toggle turns it over, as Unity's Toggle does.
-			Toggle toggle = field == null ? null : field.GetValue(menu) as Toggle;
-			if (toggle != null)
+			if (control is Toggle)
 			{
-				toggle.isOn = !toggle.isOn;
+				((Toggle)control).isOn = !((Toggle)control).isOn;
+				return null;
+			}
+			// A Button field, or a button that the game wires at run time (a death card).
+			if (control is Button)
+			{
+				((Button)control).onClick.Invoke();
 				return null;
 			}
 			// A button of an object inside the menu (the egg) wired to that object's public method.
@@ -119,16 +131,12 @@ namespace Host
 					return null;
 				}
 			}
-			// A button that the game wires at run time (a death card): the press on the object of that name.
-			foreach (Button inner in menu.GetComponentsInChildren<Button>())
-			{
-				if (inner.gameObject.name == _name)
-				{
-					inner.onClick.Invoke();
-					return null;
-				}
-			}
 			return "no button " + _name + " on " + _menu;
+		}
+
+		private static string Unpressable(Selectable _control)
+		{
+			return !_control.gameObject.activeInHierarchy ? _control.name + " is hidden" : !_control.interactable ? _control.name + " is not interactable" : null;
 		}
 
 		// A dropdown's option picked by its text, as a user picks it from the list.

@@ -112,6 +112,8 @@ namespace Tests
 
 				Host.GameHost.Execute("click Switch SelectNextItem");
 				Assert.False(Field<Button>("buttonHat").interactable);
+				Assert.Equal("ButtonSwitchHat is not interactable", Host.GameHost.Execute("click Switch ButtonSwitchHat"));
+				Assert.Equal(-1, PlayerPrefs.GetInt("Universe002CosmeticActivated", -1));
 			}, ("Universe001CosmeticUnlocked", 1), ("Universe001BestScore", 7), ("Universe001_HardMode_BestScore", 42));
 		}
 	}
