@@ -67,19 +67,22 @@ namespace Tests
 		}
 
 		[Fact]
-		public void FreeGiftCardAddsItsPointsAndRestartsTheSchedule()
+		public void FreeGiftCardShowsItsPointsAddsThemAndFreesASlotForTheEgg()
 		{
-			Core core = Start(("TutorialMoveDone", 1), ("PlayingTime", 100f));
+			Core core = Start(("TutorialMoveDone", 1), ("CoreScore", 750), ("PlayingTime", 100f));
 			Notification[] cards = Round();
 			Assert.Equal(new[] { Types.UniverseInfo, Types.VideoAdsGift, Types.FreeGift }, Shown(cards));
 			int points = core.Score;
 
 			cards[2].Button.onClick.Invoke();
 			GameHost.Frames(1f);
+			Assert.Contains("giftText: 250Ā", GameHost.Show("FreeGift"));
+			GameHost.Frames(3f);
 			Assert.Equal(points + 250, User.GetCoreScore());
 			Assert.Equal(User.GetPlayingTime(), User.GetLastFreeGiftTime());
 			Assert.Null(GameHost.Menu("FreeGift"));
 			Assert.False(NotificationType.Available(Types.FreeGift));
+			Assert.Contains(Types.OpenEgg, Shown(Object.FindObjectsOfType<Notification>()));
 		}
 
 		[Fact]
