@@ -104,7 +104,7 @@ namespace Host
 				return null;
 			}
 			FieldInfo field = menu.GetType().GetField(_name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
-			control = field != null && field.GetValue(menu) is Selectable ? (Selectable)field.GetValue(menu) : control;
+			control = field != null && field.GetValue(menu) is Selectable selectable ? selectable : control;
 			if (control != null && Unpressable(control) != null)
 			{
 				return Unpressable(control);
