@@ -1,6 +1,8 @@
 // Stand-in for the game's leaderboard web server: plain HTTP on 127.0.0.1, scores kept in memory.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -8,11 +10,12 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
+using System.Web;
 
 namespace Stubs.LeaderboardServer
 {
 	// Answers what Cores.Socials.Data builds:
-	// /login/{uuid}/{key}, /logindirect/{uuid}/{facebookId}/{token}/{key}, /logout/{uuid}/{key},
+	// /login/{uuid}/{key}, /logindirect/{uuid}/{facebookId} (a POST whose form holds token and key), /logout/{uuid}/{key},
 	// /logged/{uuid}/{key}, /setscore/{uuid}/{key}/{universeId}/{score}, /getscore/{uuid}/{key}/{universeId}.
 	// The key must be SHA256(presalt + uuid + postsalt), hex, as the client computes it.
 	public static class LeaderboardServer
@@ -102,10 +105,12 @@ namespace Stubs.LeaderboardServer
 
 				Packet packet;
 				int status = 200;
+				NameValueCollection form;
+				using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) form = HttpUtility.ParseQueryString(reader.ReadToEnd());
 				lock (gate)
 				{
 					if (_listener != listener) return;
-					packet = Answer(context.Request.Url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToArray(), ref status);
+					packet = Answer(context.Request.Url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToArray(), form, ref status);
 				}
 				byte[] body = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(packet));
 				try
@@ -120,13 +125,13 @@ namespace Stubs.LeaderboardServer
 			}
 		}
 
-		private static Packet Answer(string[] _path, ref int _status)
+		private static Packet Answer(string[] _path, NameValueCollection _form, ref int _status)
 		{
 			string request = _path.Length > 0 ? _path[0] : string.Empty;
 			int expected = request switch
 			{
-				"login" or "logout" or "logged" => 3,
-				"logindirect" or "setscore" => 5,
+				"login" or "logout" or "logged" or "logindirect" => 3,
+				"setscore" => 5,
 				"getscore" => 4,
 				_ => -1
 			};
@@ -137,7 +142,7 @@ namespace Stubs.LeaderboardServer
 			}
 
 			string uuid = _path[1];
-			string key = request == "logindirect" ? _path[4] : _path[2];
+			string key = request == "logindirect" ? _form["key"] : _path[2];
 			if (key != Sha256(presalt + uuid + postsalt)) return Error("bad key");
 
 			switch (request)
@@ -146,7 +151,7 @@ namespace Stubs.LeaderboardServer
 					// The browser login page: the stand-in's one local Facebook player signs in.
 					return LogIn(uuid, Facebook.Unity.FB.LocalUserId);
 				case "logindirect":
-					if (_path[2] == string.Empty || _path[3] == string.Empty) return Error("bad token");
+					if (_path[2] == string.Empty || string.IsNullOrEmpty(_form["token"])) return Error("bad token");
 					return LogIn(uuid, _path[2]);
 				case "logout":
 					sessions.Remove(uuid);

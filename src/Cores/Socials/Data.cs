@@ -23,7 +23,7 @@ namespace Cores.Socials
 		public static string presalt = "YOUR_PRESALT";
 		public static string postsalt = "YOUR_POSTSALT";
 
-		public static string url = "http://leaderboard.example";
+		public static string url = "https://leaderboard.example";
 
 		public Data()
 		{
@@ -88,9 +88,18 @@ namespace Cores.Socials
 			return (url + "/login/" + uuid + "/" + key);
 		}
 
-		public static string UrlLoginDirect(string _userID, string _token)
+		public static string UrlLoginDirect(string _userID)
 		{
-			return (url + "/logindirect/" + uuid + "/" + _userID + "/" + _token + "/" + key);
+			return (url + "/logindirect/" + uuid + "/" + _userID);
+		}
+
+		// The access token and the key go in the body of the POST, not in the address.
+		public static WWWForm FormLoginDirect(string _token)
+		{
+			WWWForm form = new WWWForm();
+			form.AddField("token", _token);
+			form.AddField("key", key);
+			return form;
 		}
 
 		public static string UrlLogout()

@@ -338,7 +338,7 @@ namespace Cores.Socials
                 AccessToken aToken = AccessToken.CurrentAccessToken;
 
                 // The login callback runs whatever the server answer was.
-                Timing.RunCoroutine(LoginDirectCoroutine(new WWW(Data.UrlLoginDirect(aToken.UserId, aToken.TokenString)), delegate (bool _valid) {
+                Timing.RunCoroutine(LoginDirectCoroutine(new WWW(Data.UrlLoginDirect(aToken.UserId), Data.FormLoginDirect(aToken.TokenString)), delegate (bool _valid) {
                     if (facebookAuthCallbackLogin != null) facebookAuthCallbackLogin();
                     facebookAuthCallbackLogin = null;
                 }));

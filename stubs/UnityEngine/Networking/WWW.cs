@@ -1,6 +1,7 @@
-// Stand-in for Unity's WWW: real HTTP GET with System.Net.Http, to loopback addresses only.
+// Stand-in for Unity's WWW and WWWForm: real HTTP GET, or POST of a form, with System.Net.Http, to loopback addresses only.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -22,7 +23,9 @@ namespace UnityEngine
 		private string resultError;
 		private bool finished;
 
-		public WWW(string _url)
+		public WWW(string _url) : this(_url, null) { }
+
+		public WWW(string _url, WWWForm _form)
 		{
 			url = _url;
 			Uri uri;
@@ -36,7 +39,7 @@ namespace UnityEngine
 				Debug.Log("WWW stand-in: no network outside 127.0.0.1, not requested: " + _url);
 				Finish(new byte[0], "Cannot resolve destination host");
 			}
-			else request = Send(uri, cancel.Token);
+			else request = Send(uri, _form, cancel.Token);
 		}
 
 		public string url { get; private set; }
@@ -87,9 +90,9 @@ namespace UnityEngine
 		{
 		}
 
-		private static async Task<(byte[], string)> Send(Uri _uri, CancellationToken _token)
+		private static async Task<(byte[], string)> Send(Uri _uri, WWWForm _form, CancellationToken _token)
 		{
-			using (HttpResponseMessage response = await client.GetAsync(_uri, _token))
+			using (HttpResponseMessage response = _form == null ? await client.GetAsync(_uri, _token) : await client.PostAsync(_uri, new FormUrlEncodedContent(_form.fields), _token))
 			{
 				byte[] body = await response.Content.ReadAsByteArrayAsync(_token);
 				string failure = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -116,6 +119,17 @@ namespace UnityEngine
 			resultBytes = _bytes;
 			resultError = _error;
 			finished = true;
+		}
+	}
+
+	// A form's fields, sent url-encoded as the body of a POST.
+	public class WWWForm
+	{
+		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+
+		public void AddField(string _fieldName, string _value)
+		{
+			fields.Add(new KeyValuePair<string, string>(_fieldName, _value));
 		}
 	}
 }
