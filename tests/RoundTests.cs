@@ -79,6 +79,39 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FocusLostWhileARoundStartsHoldsItInAutoPause()
+		{
+			HostRun.StartInProcess(IceData());
+			GameHost.Execute("wait 9");
+			GameHost.Execute("tap");
+			Assert.Equal(Cores.Game.States.OnStart, Cores.Game.Instance.State);
+
+			GameHost.Execute("focus false");
+			GameHost.Execute("wait 3");
+			Assert.Equal(Cores.Game.States.AutoPause, Cores.Game.Instance.State);
+
+			GameHost.Execute("focus true");
+			GameHost.Execute("wait 4");
+			Assert.Equal(Cores.Game.States.Run, Cores.Game.Instance.State);
+		}
+
+		[Fact]
+		public void TheCamsImageEffectsMakeTheirHelperCamerasAgainWhenEnabledAgain()
+		{
+			HostRun.StartInProcess(IceData());
+			GameHost.Execute("wait 9");
+			Cores.Cameras.Cam cam = Cores.Cameras.Cam.Instance;
+			foreach (Behaviour effect in new Behaviour[] { cam.GetComponent<Cores.Cameras.ImageEffects.Ghost>(), cam.GetComponent<SmartOutlines.SmartOutline>() })
+			{
+				effect.enabled = false;
+				GameHost.Execute("wait 0.1");
+				effect.enabled = true;
+			}
+			GameHost.Execute("wait 0.1");
+			Assert.Equal(2, cam.GetComponentsInChildren<Camera>(true).Count(c => c.name == "TempCam"));
+		}
+
+		[Fact]
 		public void AReloadedUniverseTakesItsFoodAway()
 		{
 			HostRun.StartInProcess(IceData());

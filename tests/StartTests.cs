@@ -19,5 +19,20 @@ namespace Tests
 			Assert.DoesNotContain("GraphicsDetection", second);
 			Assert.Contains("core=Ready/Default game=Idle score=0 points=0 universe=Desert menus=Home,ScoreCore\n", second);
 		}
+
+		[Fact]
+		public void ASingletonDestroyedWithItsObjectIsMadeAgain()
+		{
+			string data = HostRun.NewDataDir();
+			HostRun.SetPrefs(data, ("TutorialMoveDone", 1), ("SettingsLoadGraphicsDetection", 0), ("AppVersion", "0.8.5"));
+			HostRun.StartInProcess(data);
+			Host.GameHost.Execute("wait 3");
+			Controlers.Controler controler = Controlers.Controler.Instance;
+			UnityEngine.Object.Destroy(controler.gameObject);
+			Host.GameHost.Execute("wait 0.1");
+
+			Assert.True(Controlers.Controler.Instance);
+			Assert.NotSame(controler, Controlers.Controler.Instance);
+		}
 	}
 }

@@ -466,8 +466,12 @@ namespace Cores
                 // to Run over the pause.
                 if (normalEnd)
                 {
-                    // Déclenchement du jeu
-                    state = States.Run;
+                    // Déclenchement du jeu, sauf si le focus a été perdu entre-temps : la reprise
+                    // au retour du focus remet le jeu en cours
+                    if (OnStateOnStart)
+                    {
+                        state = States.Run;
+                    }
 
                     // Activation du clic
                     Utils.EventSystemManager.EnableClick();

@@ -235,8 +235,8 @@ namespace DesignPatterns
 		{
 			get
 			{
-				// This flag is set by any destroyed component of this type, including duplicates
-				// removed below, and nothing here resets it, so Instance then returns null.
+				// This flag is set when the application quits, so nothing creates a new instance
+				// while the scene is torn down.
 				if (Singleton<T>.applicationIsQuittingOnPlay)
 				{
 					Debug.LogWarning(string.Concat(new object[] { "[Singleton] Instance '", typeof(T), "' already destroyed on application quit." }));
@@ -320,7 +320,7 @@ namespace DesignPatterns
 			return Singleton<T>.instance != null;
 		}
 
-		public void OnDestroy()
+		public void OnApplicationQuit()
 		{
 			Singleton<T>.applicationIsQuittingOnPlay = true;
 		}

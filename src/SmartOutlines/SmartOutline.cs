@@ -36,6 +36,8 @@ namespace SmartOutlines {
 
         public void OnEnable() {
             attachedCamera = GetComponent<Camera>();
+            // Makes again the helper camera that OnDisable destroyed.
+            Start();
         }
 
         /////////////////////////////////////////////////////
@@ -61,8 +63,7 @@ namespace SmartOutlines {
         public void OnDisable() {
 
             if (tempCamera) {
-                // OnDisable destroys the helper camera; Start does not run again on re-enable, so
-                // Start must run again before the next render.
+                // OnDisable destroys the helper camera; OnEnable runs Start again to make a new one.
                 DestroyImmediate(tempCamera.gameObject);
             }
 
@@ -79,7 +80,7 @@ namespace SmartOutlines {
             tempCamera.backgroundColor = Color.black;
             tempCamera.cullingMask = cullingMask;
 
-            // A new texture of screen size is allocated every frame and released after the blit.
+            // A new texture of screen size is allocated every frame and destroyed after the blit.
             RenderTexture _renderTexture = new RenderTexture(source.width, source.height, 0, source.format);
             _renderTexture.Create();
             tempCamera.targetTexture = _renderTexture;
@@ -93,6 +94,7 @@ namespace SmartOutlines {
             Graphics.Blit(_renderTexture, destination, outlineMaterial);
 
             _renderTexture.Release();
+            DestroyImmediate(_renderTexture);
 
         }
 

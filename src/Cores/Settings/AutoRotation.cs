@@ -37,11 +37,12 @@ namespace Cores.Settings
 		private static bool DeviceAutoRotationIsOn()
 		{
 			using (AndroidJavaClass actUnityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using (AndroidJavaObject currentActivity = actUnityClass.GetStatic<AndroidJavaObject>("currentActivity"))
+			using (AndroidJavaClass system = new AndroidJavaClass("android.provider.Settings$System"))
+			using (AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver"))
 			{
-				AndroidJavaObject currentActivity = actUnityClass.GetStatic<AndroidJavaObject>("currentActivity");
-				AndroidJavaClass system = new AndroidJavaClass("android.provider.Settings$System");
 				int currentSetting = system.CallStatic<int>("getInt",
-				                                            currentActivity.Call<AndroidJavaObject>("getContentResolver"),
+				                                            contentResolver,
 				                                            "accelerometer_rotation");
 				
 				return currentSetting == 1;

@@ -22,12 +22,12 @@ namespace Cores.Cameras.ImageEffects
 
 		[SerializeField] public bool activateTransparency = true;
 
-		public void Start()
+		public void OnEnable()
 		{
 			attachedCamera = GetComponent<Camera>();
 
 			// The serialized reference keeps one helper camera across reloads instead of creating
-			// a new one every Start.
+			// a new one every OnEnable; OnDisable destroys it, so an enable after it makes it again.
 			if (!tempCamera)
 			{
 				tempCamera = new GameObject("TempCam").AddComponent<Camera>();
@@ -49,6 +49,11 @@ namespace Cores.Cameras.ImageEffects
 				// DestroyImmediate is used so it also works in edit mode, where Destroy is not
 				// allowed.
 				DestroyImmediate(tempCamera.gameObject);
+			}
+
+			if (overlayMaterial)
+			{
+				DestroyImmediate(overlayMaterial);
 			}
 		}
 
@@ -75,7 +80,7 @@ namespace Cores.Cameras.ImageEffects
 			tempCamera.backgroundColor = Color.black;
 			tempCamera.renderingPath = RenderingPath.DeferredLighting;
 
-			// A new texture is allocated every frame and released after the blit.
+			// A new texture is allocated every frame and destroyed after the blit.
 			RenderTexture tempTexture = new RenderTexture(source.width, source.height, 0, source.format);
 			tempTexture.Create();
 			tempCamera.targetTexture = tempTexture;
@@ -88,6 +93,7 @@ namespace Cores.Cameras.ImageEffects
 			Graphics.Blit(tempTexture, destination, overlayMaterial);
 
 			tempTexture.Release();
+			DestroyImmediate(tempTexture);
 		}
 	}
 }
