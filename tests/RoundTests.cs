@@ -112,6 +112,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnEatenFoodComesBackWithItsEatObjectOnIt()
+		{
+			HostRun.StartInProcess(IceData());
+			GameHost.Execute("wait 9");
+			GameHost.Execute("tap");
+			GameHost.Execute("wait 5");
+			Assert.True(Cores.Game.Instance.Score > 0);
+
+			// Waiting or in game, not being eaten: the eat object (a blank child) sits on its food.
+			foreach (Foods.Food food in Foods.Manager.Instance.GetComponentsInChildren<Foods.Food>(true).Where(f => !f.gameObject.activeSelf || f.GetComponent<Collider>().enabled))
+			{
+				Assert.Equal(0f, food.transform.GetChild(0).localPosition.magnitude, 3);
+			}
+		}
+
+		[Fact]
 		public void AReloadedUniverseTakesItsFoodAway()
 		{
 			HostRun.StartInProcess(IceData());

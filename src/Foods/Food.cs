@@ -89,8 +89,8 @@ namespace Foods
             if (eatObject)
             {
                 eatObjectTransform = eatObject.transform;
-                // World position captured once, restored after each eat animation.
-                eatObjectPositionDefault = eatObjectTransform.position;
+                // Local position captured once, restored after each eat animation.
+                eatObjectPositionDefault = eatObjectTransform.localPosition;
             }
 
             playerTransform = Player.Instance.transform;
@@ -164,7 +164,7 @@ namespace Foods
 
         private void Eated()
         {
-            if (eatObject) eatObjectTransform.position = eatObjectPositionDefault;
+            if (eatObject) eatObjectTransform.localPosition = eatObjectPositionDefault;
 
             animator.SetTrigger("Reset");
 
