@@ -293,7 +293,7 @@ namespace Players
                     else
                     {
                         // Move
-                        m_transform.RotateAround(Vector3.zero, m_transform.right, factor * speed * Time.Delta * 10);
+                        m_transform.RotateAround(Vector3.zero, m_transform.right, factor * (game.HardMode ? speedHardMode : speed) * speedMoveFactor * Time.Delta * 10);
                         // Path
                         path.AddPoint(m_transform.position);
                         // The path keeps recording while dying, so the body follows the slowing
@@ -318,7 +318,7 @@ namespace Players
             // Add position
             points.Add(m_transform.position);
             // Size of 1 angle with radius
-            float cAngle = 2 * Mathf.Asin(game.PathMagnitudeSave / 2 / universe.PlanetRadius);
+            float cAngle = 2 * Mathf.Asin(game.PathMagnitudeSave / 2 / universe.PlanetRadius) * Mathf.Rad2Deg;
             // Rotate
             Quaternion rotation = Quaternion.AngleAxis(-cAngle, m_transform.right);
             // Calcul all fake path

@@ -216,7 +216,7 @@ namespace Players.Skins
                     {
                         // Delete
                         Destroy(instantiateBodies[instantiateBodies.Count - 1]);
-                        Destroy(instantiateBodyTransforms[instantiateBodyTransforms.Count - 1]);
+                        Destroy(instantiateBodyTransforms[instantiateBodyTransforms.Count - 1].gameObject);
                         // Save
                         instantiateBodies.RemoveAt(instantiateBodies.Count - 1);
                         instantiateBodyTransforms.RemoveAt(instantiateBodyTransforms.Count - 1);
