@@ -27,6 +27,8 @@ namespace Planets.Props
 			if (animator != null)
 			{
 				idlePlaySwitchs.AddIfNotContains(this);
+				// One enabled while the game already plays misses the switch: it plays at once.
+				if (play) Play();
 			}
 			else
 			{

@@ -66,6 +66,10 @@ namespace UiExtentions.Effects.Glitches {
 			UpdateGlitch();
 		}
 
+		public void OnDestroy() {
+			Destroy(material);
+		}
+
 		protected abstract void UpdateGlitch();
 	}
 }

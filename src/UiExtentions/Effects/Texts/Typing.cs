@@ -41,7 +41,7 @@ namespace UiExtentions.Effects.Texts {
 		private void TypeProgression() {
 			bufferProgression = progression;
 			// Just increase a segment of displayed text by progression
-			int endIndex = Mathf.RoundToInt(progression * textToType.Length);
+			int endIndex = Mathf.RoundToInt(Mathf.Clamp01(progression) * textToType.Length);
 			text.text = textToType.Substring(0, endIndex);
 		}
 	}
