@@ -87,5 +87,19 @@ namespace Tests
 			Assert.IsType<Controlers.Touch>(controler);
 			Assert.Equal(typeof(Controlers.Controler).ToString(), controler.gameObject.name);
 		}
+
+		// Two menu managers in a scene: Instance keeps the first, destroys the other, and still gives the first after that.
+		[Fact]
+		public void SingletonKeepsItsInstanceWhenADuplicateIsDestroyed()
+		{
+			Engine.Reset();
+			Assert.NotNull(MenuBuilders.Manager.Instance);
+			Engine.Reset();
+			GameObject scene = Object.Instantiate(Engine.LoadPrefabJson("{\"$type\":\"GameObject\",\"name\":\"Menus\",\"components\":[{\"$type\":\"MenuBuilders.Manager\"}],"
+				+ "\"children\":[{\"$type\":\"GameObject\",\"name\":\"Copy\",\"components\":[{\"$type\":\"MenuBuilders.Manager\"}]}]}"));
+			Frames(1);
+			Assert.Single(Object.FindObjectsOfType<MenuBuilders.Manager>());
+			Assert.Same(scene.GetComponent<MenuBuilders.Manager>(), MenuBuilders.Manager.Instance);
+		}
 	}
 }

@@ -103,7 +103,7 @@ namespace MenuBuilders.DesignPatterns
 		{
 			get
 			{
-				// Once any T has been destroyed, this returns null for the rest of the run.
+				// Once the instance has been destroyed, this returns null for the rest of the run.
 				// Nothing here clears the flag.
 				if( applicationIsQuittingOnPlay )
 				{
@@ -194,8 +194,11 @@ namespace MenuBuilders.DesignPatterns
 
 		public void OnDestroy( )
 		{
-			// Set whenever any T is destroyed, including duplicates removed in Instance.
-			Singleton<T>.applicationIsQuittingOnPlay = true; 
+			// Set only by the instance, not by duplicates removed in Instance.
+			if( instance == this )
+			{
+				Singleton<T>.applicationIsQuittingOnPlay = true; 
+			}
 		}
 
 		/// <summary>
