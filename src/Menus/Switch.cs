@@ -209,10 +209,13 @@ namespace Menus
 				Stack stack = new Stack();
 
 				stack.AddTask(delegate () {
+					// The panel shown before is replaced, not left under the new one.
+					if (this.info) { Destroy(this.info); }
 					// Info content is optional; the show animation still plays without it.
 					if (this.scrollView.ItemSelected.Data.InfoPrefab != null)
 					{
 						GameObject prefab = Instantiate(this.scrollView.ItemSelected.Data.InfoPrefab);
+						this.info = prefab;
 						RectTransform prefabRect = (RectTransform)prefab.transform;
 						prefabRect.SetParent(this.infoContainer.transform);
 						prefabRect.localScale = Vector3.one;
@@ -356,6 +359,7 @@ namespace Menus
 		[SerializeField] private Button buttonInfo;
 		[SerializeField] private Animator buttonInfoAnimator;
 		[SerializeField] private GameObject infoContainer;
+		private GameObject info = null;
 		[SerializeField] private Button buttonHat;
 		[SerializeField] private Animator buttonHatAnimator;
 		[SerializeField] private Text numberOfUniverses;
