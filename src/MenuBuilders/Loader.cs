@@ -99,9 +99,11 @@ namespace MenuBuilders
             // that case this call's delegates are dropped.
             if( menu != null )
             {
-                // Handlers accumulate and are never removed, so earlier callers' handlers fire
-                // again whenever the same menu is loaded again.
-                menu.MenuLoaded += this.loadedDeleguate;
+                // Each handler removes itself once it has run, so a later load of the same menu
+                // does not call earlier callers again.
+                MenuAbstract.LoadedDeleguate loadedOnce = null;
+                loadedOnce = ( ) => { menu.MenuLoaded -= loadedOnce; this.loadedDeleguate( ); };
+                menu.MenuLoaded += loadedOnce;
 
                 menu.Load( this.loadDataDeleguate );
             }
