@@ -91,12 +91,20 @@ namespace MenuBuilders
                     yield return MovementEffects.Timing.WaitForOneFrame;
                 }
             }
+            else
+            {
+                // Another Loader's load of T may still be running: wait until its scene has
+                // registered the menu.
+                while( !this.manager.MenuIsLoaded( this.data.Type ) )
+                {
+                    yield return MovementEffects.Timing.WaitForOneFrame;
+                }
+            }
 
             // All needed scenes are loaded.
 
             MenuAbstract menu = this.manager.GetLoadedMenu<T>( );
-            // Null if the scene holds no T, or if another Loader's load of T is still running. In
-            // that case this call's delegates are dropped.
+            // Null if the scene holds no T. In that case this call's delegates are dropped.
             if( menu != null )
             {
                 // Each handler removes itself once it has run, so a later load of the same menu
