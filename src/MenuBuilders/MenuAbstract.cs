@@ -96,7 +96,8 @@ namespace MenuBuilders
                 this.animator.SetTrigger( "Unload" );
             }
 
-            Timing.RunCoroutine( this.UnloadEnded( ) );
+            // Cancelled with the menu, so a ForceUnload meanwhile leaves nothing to raise or destroy.
+            Timing.RunCoroutine( this.UnloadEnded( ).CancelWith( this.gameObject ) );
         }
 
         /// <summary>
