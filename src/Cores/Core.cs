@@ -159,8 +159,6 @@ namespace Cores
 			// Universe data has to be initialized before Start reads it to pick the universe to
 			// load.
 			universeList.Initialize(Universes.Data.Force.Default, Universes.Data.Force.Default);
-
-			List<FreeGift> toTestFreeGifts = FreeGift.List;
 		}
 
 		public void Start()
@@ -368,7 +366,7 @@ namespace Cores
 									loadingMenu.Loaded
 									(
 										stack.EndTask,
-										(System.Action)Ambient.GameAwake
+										Ambient.GameAwake
 									);
 
 									menuNumber++;

@@ -190,7 +190,7 @@ namespace Cores.Cameras
 					case Modes.FollowPlayer:
 						// The look target is pushed ahead of the player by playerOffset times the
 						// planet radius, so the camera leads the player's heading.
-						playerPosition = player.transform.position + player.transform.forward * (float)universe.PlanetRadius * playerOffset;
+						playerPosition = player.transform.position + player.transform.forward * universe.PlanetRadius * playerOffset;
 						Vector3 upVector = player.transform.forward;
 
 						// The camera sits on the ray from the planet centre through that point, at
@@ -504,10 +504,10 @@ namespace Cores.Cameras
 		{
 			if (shakeInstant)
 			{
-				// elapsed falls from 1 to 0 over shakeDuration; a zero duration gives an infinite
+				// remaining falls from 1 to 0 over shakeDuration; a zero duration gives an infinite
 				// or NaN value.
-				float elapsed = 1f - ((Games.Time.Current - shakeStart) / shakeDuration);
-				if (elapsed < 0f)
+				float remaining = 1f - ((Games.Time.Current - shakeStart) / shakeDuration);
+				if (remaining < 0f)
 				{
 					shakeInstant = false;
 				}
@@ -515,7 +515,7 @@ namespace Cores.Cameras
 				{
 					// Squaring makes the strength fall off quickly, for example to 25% at the
 					// halfway point.
-					float shakeAmountProgress = shakeAmount * Mathf.Pow(elapsed, 2);
+					float shakeAmountProgress = shakeAmount * Mathf.Pow(remaining, 2);
 
 					Vector3 shakeEuler = Random.insideUnitSphere * shakeAmountProgress;
 

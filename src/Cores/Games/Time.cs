@@ -99,11 +99,11 @@ namespace Cores.Games
 
                     // Fade speed
 
-                    float passed = 1.0f - (Current - speedFadeTimeStart) / speedFadeDuration;
+                    float remaining = 1.0f - (Current - speedFadeTimeStart) / speedFadeDuration;
 
-                    if (passed > 0.0f)
+                    if (remaining > 0.0f)
                     {
-                        speed = Mathf.Lerp(speedDesired, speedFadeStart, passed);
+                        speed = Mathf.Lerp(speedDesired, speedFadeStart, remaining);
                     }
                     else
                     {

@@ -15,7 +15,7 @@ namespace Cores.Settings
 		public static void Initiate()
 		{
 			string currentVersion = Setting.GetVersion();
-			string newVersion = Application.version.ToString();
+			string newVersion = Application.version;
 
 			if (currentVersion != newVersion)
 			{
