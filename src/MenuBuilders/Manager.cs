@@ -27,7 +27,7 @@ namespace MenuBuilders
         {
             base.Awake( );
 
-            EventSystemManager noop = EventSystemManager.Instance;
+            _ = EventSystemManager.Instance;
         }
 
         public Loader<T> Loader<T>( ) where T : MenuAbstract

@@ -41,7 +41,7 @@ namespace Menus
         {
             // Parenting with worldPositionStays false keeps the prefab's local layout under
             // giftTransform.
-            gift									= GameObject.Instantiate(SingleMonoBehavior<Foods.Manager>.Instance.Gift) as Food;
+            gift									= GameObject.Instantiate(SingleMonoBehavior<Foods.Manager>.Instance.Gift);
             gift.transform.SetParent(giftTransform, false);
             gift.Gifted();
 

@@ -36,7 +36,7 @@ namespace Menus
 		public void Awake()
 		{
 			base.Awake();
-			this.core = Singleton<Core>.Instance as Core;
+			this.core = Singleton<Core>.Instance;
 			UpdateScore();
 			this.audioGameObject.SetActive(Singleton<Cores.Settings.Manager>.Instance.SoundEnabled);
 		}

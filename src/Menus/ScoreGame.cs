@@ -36,8 +36,8 @@ namespace Menus
 		public void Awake()
 		{
 			base.Awake();
-			this.game = Singleton<Cores.Game>.Instance as Cores.Game;
-			this.core = Singleton<Core>.Instance as Core;
+			this.game = Singleton<Cores.Game>.Instance;
+			this.core = Singleton<Core>.Instance;
 			this.audioGameObject.SetActive(Singleton<Cores.Settings.Manager>.Instance.SoundEnabled);
 		}
 		public void Start()
