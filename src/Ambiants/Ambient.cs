@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using DesignPatterns;
 using Cores.Settings;
+using Cores.Datas;
 using MovementEffects;
 
 namespace Ambiants
@@ -78,7 +79,7 @@ namespace Ambiants
 			foreach (Clip clip in instance.ambiantClips)
 			{
 				// Ambient loops fade in over 2 seconds from silence.
-				clip.FadeVolumeInPercent(0f, 1f, 2f);
+				clip.FadeVolumeInPercent(0f, Sound.AwakeVolumeAmbiant, 2f);
 			}
 		}
 
@@ -87,10 +88,10 @@ namespace Ambiants
 			if(!instance){return;}
 
 			// Entering play brings the music in over 0.1 seconds while the ambient loops fade out.
-			instance.musicClip.FadeVolumeInPercent(0f, 1f, 0.1f);
+			instance.musicClip.FadeVolumeInPercent(0f, Sound.GameVolumeMusic, Sound.GameStartFadeMusic);
 			foreach (Clip clip in instance.ambiantClips)
 			{
-				clip.FadeVolumeInPercent(1f, 0f, 1f);
+				clip.FadeVolumeInPercent(Sound.AwakeVolumeAmbiant, Sound.GameVolumeAmbiant, Sound.GameStartFadeAmbiant);
 			}
 		}
 	
@@ -98,10 +99,10 @@ namespace Ambiants
 		{
 			if(!instance){return;}
 
-			instance.musicClip.FadeVolumeInPercent(1f, 0f, 1f);
+			instance.musicClip.FadeVolumeInPercent(Sound.GameVolumeMusic, Sound.DeathVolumeMusic, Sound.GameDeathFadeMusic);
 			foreach (Clip clip in instance.ambiantClips)
 			{
-				clip.FadeVolumeInPercent(0f, 1f, 3f);
+				clip.FadeVolumeInPercent(Sound.GameVolumeAmbiant, Sound.DeathVolumeAmbiant, Sound.GameDeathFadeAmbiant);
 			}
 		}
 	
@@ -110,10 +111,10 @@ namespace Ambiants
 			if(!instance){return;}
 
 			// Pausing lowers the music to 10 percent and brings the ambient loops up to half.
-			instance.musicClip.FadeVolumeInPercent(1f, 0.1f, 1f);
+			instance.musicClip.FadeVolumeInPercent(Sound.GameVolumeMusic, Sound.PauseVolumeMusic, Sound.GamePauseFadeMusic);
 			foreach (Clip clip in instance.ambiantClips)
 			{
-				clip.FadeVolumeInPercent(0f, 0.5f, 1f);
+				clip.FadeVolumeInPercent(Sound.GameVolumeAmbiant, Sound.PauseVolumeAmbiant, Sound.GamePauseFadeAmbiant);
 			}
 		}
 
@@ -121,10 +122,10 @@ namespace Ambiants
 		{
 			if(!instance){return;}
 
-			instance.musicClip.FadeVolumeInPercent(0.1f, 1f, 3f);
+			instance.musicClip.FadeVolumeInPercent(Sound.PauseVolumeMusic, Sound.GameVolumeMusic, Sound.GameResumeFadeMusic);
 			foreach (Clip clip in instance.ambiantClips)
 			{
-				clip.FadeVolumeInPercent(0.5f, 0f, 3f);
+				clip.FadeVolumeInPercent(Sound.PauseVolumeAmbiant, Sound.GameVolumeAmbiant, Sound.GameResumeFadeAmbiant);
 			}
 		}
 	
@@ -134,7 +135,7 @@ namespace Ambiants
 
 			foreach (Clip clip in instance.ambiantClips)
 			{
-				clip.FadeVolumeInPercent(1f, 0f, 0.5f);
+				clip.FadeVolumeInPercent(1f, 0f, Sound.GameStopFadeAmbiant);
 			}
 		}
 	}

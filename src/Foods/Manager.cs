@@ -126,11 +126,11 @@ namespace Foods
 			{
 				// Pool size equals foodCreationInstance, and Update indexes the pool up to that
 				// count, so the two must stay equal after Start.
-				foodInstanciates.Add(Instantiate(foods.Random(), transform) as Food);
+				foodInstanciates.Add(Instantiate(foods.Random(), transform));
 			}
 			// The gift is instantiated once here; giftActivated keeps it from being spawned a
 			// second time in the same run.
-			giftInstanciate = Instantiate(gift, transform) as Food;
+			giftInstanciate = Instantiate(gift, transform);
 
 
 
@@ -204,7 +204,7 @@ namespace Foods
 								{
 									if (foodInstanciates[i].Available())
 									{
-										foodInstanciate = foodInstanciates[i] as Food;
+										foodInstanciate = foodInstanciates[i];
 										break;
 									}
 								}

@@ -148,7 +148,7 @@ namespace GiftEggs
 					shinyFx.transform.position = new Vector3(0f, -1f, 10f);
 					shinyFx.transform.localScale = new Vector3(10f, 10f, 10f);
 
-					var explosion = Instantiate(explosionFx) as GameObject;
+					var explosion = Instantiate(explosionFx);
 					explosion.transform.SetParent(transform, false);
 					explosion.transform.position = new Vector3(0f, 0.5f, 0f);
 					eggMaterial.SetInt("_CrackA", 0);
