@@ -239,7 +239,7 @@ namespace DesignPatterns
 				// while the scene is torn down.
 				if (Singleton<T>.applicationIsQuittingOnPlay)
 				{
-					Debug.LogWarning(string.Concat(new object[] { "[Singleton] Instance '", typeof(T), "' already destroyed on application quit." }));
+					Debug.LogWarning("[Singleton] Instance '" + typeof(T) + "' already destroyed on application quit.");
 					return null;
 				}
 				Type type = typeof(T);
@@ -253,13 +253,13 @@ namespace DesignPatterns
 						{
 							// The first object found is kept, and the GameObjects of the others
 							// are destroyed.
-							T[] tArray = (T[])UnityEngine.Object.FindObjectsOfType(typeof(T));
-							if (tArray.Length >= 1)
+							T[] objects = (T[])UnityEngine.Object.FindObjectsOfType(typeof(T));
+							if (objects.Length >= 1)
 							{
-								Singleton<T>.instance = tArray[0];
-								for (int i = 1; i < tArray.Length; i++)
+								Singleton<T>.instance = objects[0];
+								for (int i = 1; i < objects.Length; i++)
 								{
-									UnityEngine.Object.Destroy(tArray[i].gameObject);
+									UnityEngine.Object.Destroy(objects[i].gameObject);
 								}
 							}
 							else

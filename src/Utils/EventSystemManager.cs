@@ -35,7 +35,7 @@ namespace Utils
 				else
 				{
 					// The instance's Update enables the clicks when the delay is over.
-					EventSystemManager noop = Instance;
+					_ = Instance;
 					enableTime = Time.unscaledTime + _delay;
 				}
 			});
